@@ -1,0 +1,50 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Shared timer host, created on first use and kept across scene loads.
+/// </summary>
+public class DelayCall : MonoBehaviour
+{
+    public delegate void MyDelegate();
+    private static MyDelegate myCall = null;
+    private static DelayCall _instance;
+    public static DelayCall GetInstance()
+    {
+        return instance;
+    }
+
+    public static DelayCall instance
+    {
+        get
+        {
+            //如果_instance为空则创建_instance  
+            if (_instance == null)
+            {
+                GameObject emptyObj = new GameObject("DelayCall");
+                _instance = emptyObj.AddComponent<DelayCall>();
+                print("DontDestroyOnLoad DelayCall");
+                DontDestroyOnLoad(emptyObj);
+            }
+            return _instance;
+        }
+    }
+
+   public void Call(MyDelegate call ,float time) 
+    {
+        // Only one callback is held, and it is static. A later Call replaces it, so every pending
+        // wait then runs the newest callback.
+        myCall = call;
+        StartCoroutine(waitAndCall(time));
+    }
+
+    IEnumerator waitAndCall(float time)
+    {
+        yield return new WaitForSeconds(time);
+        if (myCall != null)
+        {
+            myCall();
+        }
+
+    }
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Timestamps clicks; presses less than 500 ms apart count as a double click.
+/// </summary>
+public class DoubleClick : MonoBehaviour {
+
+	public Transform cameraPos;
+
+	public ActionItem curAction;
+
+	public string id = string.Empty;
+
+	DateTime t1;
+	DateTime t2;
+	private TimeSpan timeSpan;
+	void Start(){
+
+		timeSpan = new TimeSpan (0, 0, 0, 0, 500);
+		t1 = DateTime.Now;
+	}
+	void OnMouseDown(){
+
+		if (enabled) {
+
+			t2 = DateTime.Now;
+
+			if (t2 - t1 < timeSpan) {
+
+			}
+				
+			// Each click becomes the reference for the next.
+			t1 = t2;
+		}
+	}
+
+	public void reset(){
+
+		enabled = true;
+		gameObject.GetComponent<BoxCollider> ().enabled = true;
+	}
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// Spins around world up while the mouse is held; finishes on release once local y passes moveDis.
+/// </summary>
+public class FreeRotate : ActionItem {
+
+	public float moveDis;
+	bool _mouseDown = false;
+
+
+	float speed = 10;
+	public override void init (){
+		base.init ();
+	}
+	void Update () {
+
+		if (enabled) {
+
+			if (canuse ()) {
+				_mouseDown = true;
+			} else {
+				// Dragging stops only on button release.
+				if (Input.GetMouseButtonUp (0)) {
+					
+					_mouseDown = false;
+				}
+			}
+
+
+			if (_mouseDown) {
+
+				float x = MouseManager.instance.mousex;
+
+				transform.Rotate (Vector3.up, -x * speed * Time.deltaTime,Space.World);
+
+				if (Input.GetMouseButtonUp (0)&&!hasFinish) {
+
+					// localEulerAngles.y is in 0–360, so the check measures turn from zero in one
+					// direction only.
+					if (Mathf.Abs (transform.localEulerAngles.y) > moveDis) {
+
+						setFinish ();
+					}
+				}
+			}
+		}
+	}
+}
