@@ -43,18 +43,18 @@ namespace admob
         public AdmobGender gender;
         public string[] keywords;
 
+        static Admob()
+        {
+            Host.afterScripts += () =>
+            {
+                if (instance != null) instance.update();
+            };
+            Host.onReset += () => instance = null;
+        }
+
         public static Admob Instance()
         {
-            if (instance == null)
-            {
-                instance = new Admob();
-                Host.afterScripts += instance.update;
-                Host.onReset += () =>
-                {
-                    Host.afterScripts -= instance.update;
-                    instance = null;
-                };
-            }
+            if (instance == null) instance = new Admob();
             return instance;
         }
 
