@@ -7,7 +7,6 @@ using System.Collections;
 public class DelayCall : MonoBehaviour
 {
     public delegate void MyDelegate();
-    private static MyDelegate myCall = null;
     private static DelayCall _instance;
     public static DelayCall GetInstance()
     {
@@ -32,18 +31,15 @@ public class DelayCall : MonoBehaviour
 
    public void Call(MyDelegate call ,float time) 
     {
-        // Only one callback is held, and it is static. A later Call replaces it, so every pending
-        // wait then runs the newest callback.
-        myCall = call;
-        StartCoroutine(waitAndCall(time));
+        StartCoroutine(waitAndCall(call, time));
     }
 
-    IEnumerator waitAndCall(float time)
+    IEnumerator waitAndCall(MyDelegate call, float time)
     {
         yield return new WaitForSeconds(time);
-        if (myCall != null)
+        if (call != null)
         {
-            myCall();
+            call();
         }
 
     }

@@ -41,9 +41,6 @@ public class MainMenuScene : MonoBehaviour {
         // reloaded.
         if(!hasAutoShowMoreGame&&Data.instance.canAutoShowMoreGame&&Moregames.Instance.hasInfo){
             autoShowMoreGame();
-        }else{
-            // Set even when nothing was shown, so later visits do not pop it up.
-            hasAutoShowMoreGame = true;
         }
         SoundManager.instance.playMenuBG();
     }

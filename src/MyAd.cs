@@ -73,7 +73,7 @@ public class MyAd : MonoBehaviour
         {
             ad.loadInterstitial();
         }
-        if (ad.isRewardedVideoReady())
+        if (!ad.isRewardedVideoReady())
         {
             ad.loadRewardedVideo(videoID);
         }

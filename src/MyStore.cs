@@ -137,8 +137,8 @@ public class MyStore : MonoBehaviour,IStoreListener {
 
     private void getTipsByStore()
     {
-        finish(itemid4);
         Data.instance.hasGetFreeHints();
+        finish(itemid4);
     }
 
 

@@ -1,6 +1,6 @@
 // Billing stand-in for Unity IAP (UnityEngine.Purchasing): it initialises at once with the added
-// products and answers every purchase a frame later as unpaid, unless a test's own call to
-// UnityPurchasing.markPaid has marked that product paid for its next purchase.
+// products and answers every purchase one second later (the store's dialog) as unpaid, unless a
+// test's own call to UnityPurchasing.markPaid has marked that product paid for one purchase.
 using System;
 using System.Collections.Generic;
 
@@ -67,16 +67,19 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        static readonly HashSet<string> paid = new HashSet<string>();
-        static readonly List<Action> answers = new List<Action>();
+        static readonly List<string> paid = new List<string>();
+        static readonly List<KeyValuePair<float, Action>> answers = new List<KeyValuePair<float, Action>>();
 
         static UnityPurchasing()
         {
             Host.afterScripts += () =>
             {
-                Action[] due = answers.ToArray();
-                answers.Clear();
-                foreach (Action a in due) a();
+                foreach (KeyValuePair<float, Action> a in answers.ToArray())
+                {
+                    if (Time.time < a.Key) continue;
+                    answers.Remove(a);
+                    a.Value();
+                }
             };
             Host.onReset += () =>
             {
@@ -85,7 +88,7 @@ namespace UnityEngine.Purchasing
             };
         }
 
-        // A test's own call: the product's next purchase is paid.
+        // A test's own call: one purchase of the product is paid.
         public static void markPaid(string productId) { paid.Add(productId); }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
@@ -107,11 +110,11 @@ namespace UnityEngine.Purchasing
 
             public void InitiatePurchase(Product product)
             {
-                answers.Add(() =>
+                answers.Add(new KeyValuePair<float, Action>(Time.time + 1, () =>
                 {
                     if (paid.Remove(product.definition.id)) listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
                     else listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-                });
+                }));
             }
         }
     }

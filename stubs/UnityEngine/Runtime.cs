@@ -259,6 +259,15 @@ namespace UnityEngine
         }
 
         public string url { get; private set; }
+
+        // Frames here take no real time, so a coroutine's request is let finish within its next
+        // frame (up to ten seconds), and a run does not depend on the network's speed.
+        internal bool finish()
+        {
+            ((System.IAsyncResult)request).AsyncWaitHandle.WaitOne(10000);
+            return true;
+        }
+
         public bool isDone { get { return request.IsCompleted; } }
         public string error { get { return request.IsFaulted ? request.Exception.InnerException.Message : null; } }
         public byte[] bytes { get { return isDone && error == null ? request.Result : new byte[0]; } }

@@ -32,7 +32,7 @@ namespace admob
     public class Admob
     {
         static Admob instance;
-        readonly List<Action> nextFrame = new List<Action>();
+        List<Action> thisFrame = new List<Action>(), nextFrame = new List<Action>();
         bool interstitialReady, videoReady, loadFails;
 
         public event AdmobEventHandler interstitialEventHandler;
@@ -58,10 +58,12 @@ namespace admob
             return instance;
         }
 
+        // What was asked for during a frame happens at the end of the next one.
         void update()
         {
-            Action[] due = nextFrame.ToArray();
-            nextFrame.Clear();
+            List<Action> due = thisFrame;
+            thisFrame = nextFrame;
+            nextFrame = new List<Action>();
             foreach (Action a in due) a();
         }
 

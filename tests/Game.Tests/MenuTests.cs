@@ -55,21 +55,9 @@ public class MenuTests
         Assert.False(menu.moreGame.activeSelf);
     }
 
-    static LevelItem centred()
-    {
-        foreach (LevelItem item in GameScenes.menu.selectScenen.GetComponentsInChildren<LevelItem>())
-        {
-            if (Mathf.Abs(item.transform.position.x - Screen.width / 2) < 50)
-            {
-                return item;
-            }
-        }
-        return null;
-    }
-
     static void swipe(float dx)
     {
-        GameObject item = centred().gameObject;
+        GameObject item = Play.centred().gameObject;
         Vector2 from = item.transform.position;
         Host.Press(item);
         for (int i = 1; i <= 10; i++)
@@ -89,19 +77,19 @@ public class MenuTests
         Play.toMenu();
         Play.tap("Play");
         Host.RunFor(1.2f);
-        Assert.Equal(1, centred().id);
-        Assert.True(centred().playBtn.activeSelf);
+        Assert.Equal(1, Play.centred().id);
+        Assert.True(Play.centred().playBtn.activeSelf);
 
         swipe(-200);
         swipe(-200);
-        LevelItem locked = centred();
+        LevelItem locked = Play.centred();
         Assert.Equal(3, locked.id);
         Assert.False(locked.playBtn.activeSelf);
         Host.Tap(locked.playBtn);
         Assert.Equal("MainUI_UGUI", Host.activeScene);
 
         swipe(200);
-        LevelItem open = centred();
+        LevelItem open = Play.centred();
         Assert.Equal(2, open.id);
         Host.Tap(open.playBtn);
         Assert.Equal("LoadingScene_UGUI", Host.activeScene);
@@ -115,13 +103,13 @@ public class MenuTests
         PlayerPrefs.SetString("level1", "1|1|0");
         Play.tap("Play");
         Host.RunFor(1.2f);
-        Host.Tap(centred().replayBtn);
+        Host.Tap(Play.centred().replayBtn);
         Assert.True(GameScenes.menu.selectScenen.replayWin.activeSelf);
         Play.tap("ReplayCancel");
         Assert.False(GameScenes.menu.selectScenen.replayWin.activeSelf);
         Assert.True(PlayerPrefs.HasKey("level1"));
 
-        Host.Tap(centred().replayBtn);
+        Host.Tap(Play.centred().replayBtn);
         Play.tap("ReplayOk");
         Assert.False(PlayerPrefs.HasKey("level1"));
         Assert.Equal("LoadingScene_UGUI", Host.activeScene);
@@ -132,9 +120,7 @@ public class MenuTests
     {
         admob.Admob.Instance().setLoadFails(true);
         Play.toMenu();
-        Play.tap("Play");
-        Host.RunFor(1.2f);
-        Host.Tap(centred().playBtn);
+        Play.playLevel();
         UnityEngine.UI.Slider bar = GameScenes.slider;
         Assert.True(Host.RunUntil(() => Host.activeScene == "Level01"));
         Assert.Equal(1f, bar.value);
