@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Pinch-in detector. Start disables it, so Update runs only once it is re-enabled.
+/// Pinch-in detector: a two-finger pinch in goes back.
 /// </summary>
 public class FingersManager : MonoBehaviour
 {
@@ -12,7 +12,6 @@ public class FingersManager : MonoBehaviour
 
     void Start()
     {
-        enabled = false;
         print("sdfsdf:" + gameObject.transform.name);
     }
 

@@ -43,7 +43,11 @@ public static class GameScenes
     {
         GameObject go = node(name, parent, x, y);
         go.AddComponent<Image>();
-        go.AddComponent<Button>().onClick.AddListener(onClick);
+        Button b = go.AddComponent<Button>();
+        if (onClick != null)
+        {
+            b.onClick.AddListener(onClick);
+        }
         buttons[name] = go;
         return go;
     }

@@ -120,6 +120,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type);
+            Engine.serializedDefaults(c);
             c.attach(this);
             components.Add(c);
             if (activeInHierarchy) Engine.awake(c);
