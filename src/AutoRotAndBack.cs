@@ -56,6 +56,8 @@ public class AutoRotAndBack : ActionItem
     public override void doSaveFinish()
     {
         print("AutoRotAndBack doSaveFinish");
+        // A restored item sits at endPos, so the next click turns it back.
+        isback = true;
         transform.localEulerAngles = endPos;
         // The restore passes false, the same flag the live finish uses.
         setSaveFinish(false);

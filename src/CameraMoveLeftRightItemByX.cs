@@ -10,6 +10,7 @@ public class CameraMoveLeftRightItemByX : CameraControlBase
     private Transform cameraTransform;
     private float x;
     private bool ismove;
+    private bool isfirst = true;
     // Use this for initialization
     void Start()
     {
@@ -21,14 +22,43 @@ public class CameraMoveLeftRightItemByX : CameraControlBase
     public override void turnOn(bool isBack = true)
     {
         this.enabled = true;
-        // Limits are rebuilt only when isBack is false, from the camera's x. Max is x - toLeft and
-        // min is x + toRight, e.g. x 2 with both 1 gives max 1, min 3.
-        if (!isBack)
+        // Limits come from the camera's x at the first turnOn only. Max is x - toLeft and min is
+        // x + toRight, e.g. x 2 with both 1 gives max 1, min 3, so Update clamps to max..min.
+        if (isfirst)
         {
+            isfirst = false;
             x = cameraTransform.position.x;
             xMaxLimit = x - toLeft;
             xMinLimit = x + toRight;
             print("xMaxLimit:" + xMaxLimit + ":::xMinLimit:" + xMinLimit);
+        }
+    }
+
+    void Update()
+    {
+        if (canuse() && !ismove)
+        {
+            RaycastHit hitInfo;
+            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hitInfo, 200) && hitInfo.collider.tag.Equals(Tags.actionItem))
+            {
+                return;
+            }
+
+            ismove = true;
+        }
+        else if (ismove && Input.GetMouseButtonUp(0))
+        {
+            ismove = false;
+        }
+        else if (ismove)
+        {
+            x -= MouseManager.instance.mousex * speed;
+
+            x = Mathf.Clamp(x, xMaxLimit, xMinLimit);
+
+            Vector3 temp = cameraTransform.position;
+            temp.x = x;
+            cameraTransform.position = temp;
         }
     }
 }

@@ -11,7 +11,7 @@ public class ClickItemPlayAn : ActionItem {
 
 		if (canClick) {
 			canClick = false;
-
+			an.callBackFun = anPlayOver;
 			an.doPlay ();
 		}
 	}

@@ -2,8 +2,8 @@ using UnityEngine;
 using DG.Tweening;
 
 /// <summary>
-/// Its turnOn blocks clicks and calls an empty step1, so rotOver, which unblocks them, is not
-/// reached from here.
+/// Unlocks the second boss game: turns the lid to zero, lifts the game to y 0.1, readies it and
+/// opens its view.
 /// </summary>
 public class EndKeyC2GameAn1 : ActionItem
 {
@@ -27,12 +27,15 @@ public class EndKeyC2GameAn1 : ActionItem
 
     void step1()
     {
-
+        playSnd("unlock");
+        gaizi.DOLocalRotate(Vector3.zero, 1f).OnComplete(step2);
     }
 
     void step2()
     {
-
+        game.transform.DOLocalMoveY(0.1f, 1f).OnComplete(rotOver);
+        game.ready();
+        seeBoss2Up.enabled = true;
     }
 
     void rotOver()
