@@ -2,7 +2,8 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Timestamps clicks; presses less than 500 ms apart count as a double click.
+/// Timestamps clicks; presses less than 500 ms apart count as a double click, which switches this
+/// off, moves the camera to cameraPos, turns curAction on and records id as game info.
 /// </summary>
 public class DoubleClick : MonoBehaviour {
 
@@ -28,6 +29,11 @@ public class DoubleClick : MonoBehaviour {
 
 			if (t2 - t1 < timeSpan) {
 
+				enabled = false;
+				gameObject.GetComponent<BoxCollider> ().enabled = false;
+				GameManager.instance.updateCameraPos (cameraPos);
+				curAction.turnOn ();
+				GameInfo.addGameInfo (id);
 			}
 				
 			// Each click becomes the reference for the next.

@@ -109,7 +109,7 @@ public class FreeRotZ : ActionItem
     {
         if (GameInfo.checkGameInfo(tipInfo, false))
         {
-            if (index % per == tarIndex)
+            if ((index % per + per) % per == tarIndex)
             {
                 if (!isfit)
                 {

@@ -29,7 +29,7 @@ public class FreeRotate : ActionItem {
 			}
 
 
-			if (_mouseDown) {
+			if (_mouseDown || Input.GetMouseButtonUp (0)) {
 
 				float x = MouseManager.instance.mousex;
 

@@ -58,7 +58,7 @@ public class RotItemZ : ActionItem
             screenCenterPos = Camera.main.WorldToScreenPoint(transform.position);
             isDrag = true;
             hasMoveDis = 0f;
-            curValue = transform.localEulerAngles.x;
+            curValue = transform.localEulerAngles.z;
             startx = Input.mousePosition.x;
             starty = Input.mousePosition.y;
             // The constant converts radians to degrees, giving the pointer angle around the item's
