@@ -510,6 +510,7 @@ public class EyeGame : ActionItem {
             {
                 allItemTransform[fristnum] = backItem[i];
                 allItemTransform[fristnum].parent = allPosTransform[fristnum];
+                allItemTransform[fristnum].DOLocalMove(Vector3.zero, 0.8f);
                 allItemTransform[fristnum].gameObject.SetActive(true);
                 fristnum += 2;
             }
@@ -517,6 +518,7 @@ public class EyeGame : ActionItem {
             {
                 allItemTransform[secnum] = backItem[i];
                 allItemTransform[secnum].parent = allPosTransform[secnum];
+                allItemTransform[secnum].DOLocalMove(Vector3.zero, 0.8f);
                 allItemTransform[secnum].gameObject.SetActive(true);
                 secnum += 2;
             }
