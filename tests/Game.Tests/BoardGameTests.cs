@@ -124,4 +124,76 @@ public class BoardGameTests
         Assert.Equal(5, home(eye.myWinShow));
         Assert.Empty(Host.errors);
     }
+
+    QiziGame gears;
+
+    Level gearRing(int seed)
+    {
+        Play.reset(null, seed);
+        return Level.load(5, l =>
+        {
+            gears = l.item<QiziGame>("Gears", l.start, new Vector3(0, 9, 9));
+            gears.center = node("Hole", new Vector3(0, 0, 60));
+            gears.plan = node("Plan", new Vector3(0, 0, 6.05f), node("Base", new Vector3(0.079f, -0.368f, 6.29f)));
+            gears.plan.gameObject.AddComponent<BoxCollider>().size = new Vector3(20, 20, 0.01f);
+            gears.allDragItem = new DragItem[10];
+            for (int i = 0; i < 10; i++)
+            {
+                float a = (90 + 72 * (i % 5)) * Mathf.Deg2Rad, r = i < 5 ? 2.4f : 1.2f;
+                Transform gear = node("Gear" + i, new Vector3(r * Mathf.Cos(a), r * Mathf.Sin(a), 6));
+                gear.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 0.1f);
+                gear.tag = Tags.actionItem;
+                gears.allDragItem[i] = gear.gameObject.AddComponent<DragItem>();
+            }
+        });
+    }
+
+    static Vector2 screen(Vector3 world)
+    {
+        return Camera.main.WorldToScreenPoint(world);
+    }
+
+    // Presses the gear on spot path[0] and drags it through the spots of path, a little past each.
+    void dragGear(float part, params int[] path)
+    {
+        Vector2 at = screen(gears.basePos[path[0]]);
+        Host.Press(at);
+        for (int k = 1; k < path.Length; k++)
+        {
+            Vector2 from = at, to = screen(gears.basePos[path[k]]);
+            at = to + (to - from) * (part - 1);
+            for (int j = 1; j <= 10; j++)
+            {
+                Host.Move(from + (at - from) * (j / 10f));
+            }
+        }
+        Host.Release();
+        Host.RunFor(1.2f);
+    }
+
+    // J65: gears 0 and 1, then 2 and 3 change outer spots by way of the inner ring.
+    [Fact]
+    public void GearsDraggedRoundTheRingReachTheirSpots()
+    {
+        Level level = gearRing(1);
+        Transform[] g = System.Array.ConvertAll(gears.allDragItem, d => d == null ? null : d.transform);
+        dragGear(0.4f, 4, 9);
+        Assert.Equal(gears.basePos[4], g[4].position);
+        dragGear(1.25f, 1, 6, 7);
+        Assert.Equal(gears.basePos[7], g[1].position);
+        dragGear(1.25f, 0, 5, 6);
+        dragGear(1.25f, 7, 6, 5);
+        dragGear(1.25f, 3, 8, 9);
+        dragGear(1.25f, 2, 7, 8);
+        Assert.False(gears.hasFinish);
+        dragGear(1.25f, 9, 8, 7);
+        int[] spot = { 1, 0, 3, 2, 4 };
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.Equal(gears.basePos[spot[i]], g[i].position);
+        }
+        Assert.True(gears.hasFinish);
+        Assert.True(gears.plan == null);
+        Assert.Equal("1", level.save());
+    }
 }
