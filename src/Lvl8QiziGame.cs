@@ -92,9 +92,8 @@ public class Lvl8QiziGame : ActionItem
 	public override void onReset()
 	{
 		canMove = false;
-		// Only the first five initData cells return to their idx, idy positions; init then
-		// rebuilds mapData.
-		for (int i = 0; i < 5; i++) {
+		// Every initData cell returns to its idx, idy position; init then rebuilds mapData.
+		for (int i = 0; i < initData.Length; i++) {
 			QiziInfo item = initData[i];
 			item.inWall = null;
 			item.outWall = null;

@@ -196,4 +196,79 @@ public class BoardGameTests
         Assert.True(gears.plan == null);
         Assert.Equal("1", level.save());
     }
+
+    Lvl8QiziGame boxes;
+
+    Vector2 grid(int row, int col)
+    {
+        return screen(boxes.transform.TransformPoint(new Vector3(col * -0.31f, row * -0.3f, 0)));
+    }
+
+    void step(int row, int col)
+    {
+        Host.Move(grid(row, col));
+        Host.RunFor(0.3f);
+    }
+
+    void boxesHome()
+    {
+        foreach (QiziInfo box in boxes.initData)
+        {
+            Assert.Same(boxes.transform, box.transform.parent);
+            Assert.Equal(new Vector3(box.idx * -0.31f, box.idy * -0.3f, 0), box.transform.localPosition);
+        }
+    }
+
+    // J66: box 3 (open on the left) is carried through box 5 (open left and right), which stays
+    // behind, to row 1, column 5. Before that, box 5 is carried up and the Reset button puts it back.
+    [Fact]
+    public void MarkerCarriesTheBoxToItsCellAndResetPutsEveryBoxBack()
+    {
+        Level level = Level.load(6, l =>
+        {
+            boxes = l.item<Lvl8QiziGame>("Boxes", l.start, new Vector3(0.8f, 0.3f, 3));
+            BoxCollider board = boxes.GetComponent<BoxCollider>();
+            board.center = new Vector3(-0.8f, -0.3f, 0.02f);
+            board.size = new Vector3(3, 2, 0.01f);
+            boxes.curItem = node("Marker", new Vector3(0.49f, 0, 2.9887f), boxes.transform);
+            boxes.curItem.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.25f, 0.25f, 0.005f);
+            boxes.baseInfo = boxes.curItem.gameObject.AddComponent<QiziInfo>();
+            boxes.initData = new QiziInfo[8];
+            int[] rows = { 1, 2, 2, 1, 0, 1, 0, 2 }, cols = { 0, 3, 1, 2, 4, 3, 5, 5 };
+            for (int i = 0; i < 8; i++)
+            {
+                QiziInfo box = boxes.initData[i] = node("Box" + i, Vector3.zero, boxes.transform).gameObject.AddComponent<QiziInfo>();
+                box.idx = cols[i];
+                box.idy = rows[i];
+                box.transform.localPosition = new Vector3(box.idx * -0.31f, box.idy * -0.3f, 0);
+                box.level = 1;
+            }
+            boxes.initData[3].wallArr = new[] { 1, 1, 1, 0 };
+            boxes.initData[5].wallArr = new[] { 1, 0, 1, 0 };
+            boxes.initData[5].level = 2;
+        });
+        Transform marker = boxes.curItem, box5 = boxes.initData[5].transform;
+        Host.Press(grid(1, 1));
+        step(1, 3);
+        Assert.Equal(new Vector3(-0.31f, -0.3f, -0.0113f), marker.localPosition);
+        step(1, 2);
+        step(1, 3);
+        step(0, 3);
+        Host.Release();
+        Assert.Equal(new Vector3(-0.93f, 0, 0), boxes.transform.InverseTransformPoint(box5.position));
+        level.tap("Reset", 1.2f);
+        boxesHome();
+        Assert.Equal(new Vector3(-0.31f, -0.3f, -0.0113f), marker.localPosition);
+
+        Host.Press(grid(1, 1));
+        for (int col = 2; col <= 5; col++)
+        {
+            step(1, col);
+        }
+        Host.Release();
+        Assert.True(boxes.hasFinish);
+        Assert.Equal("1", level.save());
+        Assert.Equal(new Vector3(-1.55f, -0.3f, 0), boxes.transform.InverseTransformPoint(boxes.initData[3].transform.position));
+        Assert.Equal(new Vector3(-0.93f, -0.3f, 0), box5.localPosition);
+    }
 }
