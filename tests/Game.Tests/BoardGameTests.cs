@@ -271,4 +271,87 @@ public class BoardGameTests
         Assert.Equal(new Vector3(-1.55f, -0.3f, 0), boxes.transform.InverseTransformPoint(boxes.initData[3].transform.position));
         Assert.Equal(new Vector3(-0.93f, -0.3f, 0), box5.localPosition);
     }
+
+    // A soldier beside the corridor at z: its weapon swings about the corridor's axis, down across
+    // the path at 15 degrees, up and aside at -45.
+    static Transform soldier<T>(float x, float z, float yaw) where T : Component
+    {
+        Transform pivot = node("Soldier" + z, new Vector3(x, 1.6f, z), node("Body" + z, new Vector3(x, 1.6f, z)));
+        pivot.parent.eulerAngles = new Vector3(0, 90, 0);
+        pivot.localEulerAngles = new Vector3(-45, yaw, 0);
+        Transform blade = node("Blade" + z, Vector3.zero, pivot);
+        blade.localPosition = new Vector3(0, -0.8f, 0);
+        blade.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.2f, 1.6f, 0.2f);
+        pivot.gameObject.AddComponent<T>();
+        return pivot;
+    }
+
+    static void tapWhen(Transform weapon, float angle, DoorItem door)
+    {
+        Assert.True(Host.RunUntil(() => Mathf.Abs((weapon.localEulerAngles.x - angle + 540) % 360 - 180) < 1));
+        Level.tap(door, 1.7f);
+    }
+
+    // J67: doors 0 and 1 lead past a soldier; the camera passes door 1 on his strike and is sent
+    // back; then all four doors are passed with both soldiers' weapons up.
+    [Fact]
+    public void CorridorDoorsPassedUnlessASoldierHitsTheCamera()
+    {
+        SoldierGame game = null;
+        Transform hand = null, hand0 = null;
+        Level level = Level.load(3, l =>
+        {
+            game = l.item<SoldierGame>("Corridor", l.start, new Vector3(0, 9, 9));
+            game.mainCamera = Camera.main.transform;
+            game.endCamera = l.start;
+            l.start.gameObject.AddComponent<CameraLookCircle>();
+            game.allCameraPos = new Transform[5];
+            game.allDoor = new DoorItem[4];
+            for (int i = 0; i < 5; i++)
+            {
+                game.allCameraPos[i] = node("Stand" + i, new Vector3(0, 0, 4 * i));
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                Transform door = node("Door" + i, new Vector3(0, 0, 4 * i + 2));
+                door.gameObject.AddComponent<BoxCollider>();
+                game.allDoor[i] = door.gameObject.AddComponent<DoorItem>();
+            }
+            game.hitBox = node("HitBox", Vector3.zero).gameObject.AddComponent<HitBox>();
+            BoxCollider box = game.hitBox.gameObject.AddComponent<BoxCollider>();
+            box.size = Vector3.one * 0.5f;
+            box.isTrigger = true;
+            hand = soldier<HandAndWeapon>(-0.4f, 6, 180);
+            hand0 = soldier<HandAndWeapon0>(0.4f, 10, 0);
+            hand0.GetComponent<HandAndWeapon0>().snd = hand0.gameObject.AddComponent<AudioSource>();
+            game.ciSnd1 = game.gameObject.AddComponent<AudioSource>();
+            game.ciSnd2 = game.gameObject.AddComponent<AudioSource>();
+            CiItem spike = node("Spike", new Vector3(0, -3, 20)).gameObject.AddComponent<CiItem>();
+            spike.rot = node("Spin", new Vector3(0, -3, 20), spike.transform);
+            spike.toLeft1 = spike.toLeft2 = spike.toRight1 = spike.toRight2 = spike.toUp = spike.toDown = node("Tooth", new Vector3(0, -3, 20), spike.transform);
+            game.allConnItem = new[] { spike };
+        });
+        DoorItem[] doors = game.allDoor;
+        Assert.False(doors[1].gameObject.activeSelf || level.start.GetComponent<CameraLookCircle>().enabled);
+        Level.tap(doors[0], 1.3f);
+        Assert.Equal(new Vector3(0, 0, 4), Camera.main.transform.position);
+        tapWhen(hand, 15, doors[1]);
+        Assert.Equal(Vector3.zero, Camera.main.transform.position);
+        Assert.Equal(Vector3.zero, game.hitBox.transform.position);
+        Assert.True(doors[0].gameObject.activeSelf);
+        Assert.False(doors[1].gameObject.activeSelf);
+
+        Level.tap(doors[0], 1.3f);
+        tapWhen(hand, -45, doors[1]);
+        tapWhen(hand0, -45, doors[2]);
+        Level.tap(doors[3], 3.3f);
+        Assert.Equal(new Vector3(0, 0, 16), Camera.main.transform.position);
+        Assert.True(game.hasFinish);
+        Assert.Equal("1", level.save());
+        Assert.True(game.hitBox == null);
+        Assert.True(level.start.GetComponent<CameraLookCircle>().enabled);
+        Assert.Equal(new Vector3(0, 0, 16), level.start.cameraPos.position);
+        Assert.Equal(-0.658f, game.allConnItem[0].rot.localPosition.z, 0.11f);
+        Assert.Empty(Host.errors);
+    }
 }
