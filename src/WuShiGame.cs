@@ -146,6 +146,7 @@ public class WuShiGame : ActionItem
             item.line.positionCount = 2;
             item.line.SetPosition(0, item.ballPos.position);
             item.line.SetPosition(1, center.position);
+            allShowItem.Remove(item);
             allShowItem.Add(item);
             for (int i = 0; i < num; i++)
             {

@@ -354,4 +354,69 @@ public class BoardGameTests
         Assert.Equal(-0.658f, game.allConnItem[0].rot.localPosition.z, 0.11f);
         Assert.Empty(Host.errors);
     }
+
+    // J68: the stones are swapped into their order; every beam lights, the light rises, the step
+    // is saved. A tap during a swap is ignored.
+    [Fact]
+    public void StonesSwappedUntilEveryBeamLights()
+    {
+        WuShiGame game = null;
+        WuShiItem[] stones = new WuShiItem[8];
+        Level level = Level.load(3, l =>
+        {
+            game = l.item<WuShiGame>("Altar", l.start, new Vector3(0, 9, 9));
+            Transform ring = node("Ring", new Vector3(0, 0, 6));
+            ring.eulerAngles = new Vector3(-90, 0, 0);
+            game.center = node("Light", new Vector3(0, 0, 6.5f), ring);
+            game.top = node("Top", new Vector3(0, 2, 6.5f));
+            game.beamLineRendererPrefab = Host.Prefab("Beam");
+            game.beamLineRendererPrefab.AddComponent<LineRenderer>();
+            game.beamStartPrefab = Host.Prefab("BeamStart");
+            game.endSnd = game.gameObject.AddComponent<AudioSource>();
+            for (int k = 0; k < 8; k++)
+            {
+                Transform seat = node("Seat" + k, Vector3.zero, ring);
+                float a = (90 - 45 * k) * Mathf.Deg2Rad;
+                seat.localPosition = new Vector3(2 * Mathf.Cos(a), -0.014f, 2 * Mathf.Sin(a));
+                Transform stone = node("Stone" + k, seat.position, seat);
+                stone.gameObject.AddComponent<BoxCollider>().size = Vector3.one * 0.6f;
+                stones[k] = stone.gameObject.AddComponent<WuShiItem>();
+                stones[k].ballPos = stone;
+            }
+            game.allItem = (WuShiItem[])stones.Clone();
+        });
+        Material beams = game.beamLineRendererPrefab.GetComponent<LineRenderer>().sharedMaterial;
+        bool tried = false;
+        for (int p = 0; p < 8; p++)
+        {
+            if (game.allItem[p] != stones[p])
+            {
+                Level.tap(game.allItem[p]);
+                Level.tap(stones[p]);
+                if (!tried)
+                {
+                    tried = true;
+                    WuShiItem other = System.Array.Find(game.allItem, x => x != stones[p] && x != game.allItem[p]);
+                    Vector3 seat = other.transform.parent.position;
+                    Level.tap(other, 2.5f);
+                    Assert.Equal(seat, other.transform.parent.position);
+                }
+                Host.RunFor(2.5f);
+                Assert.Same(stones[p], game.allItem[p]);
+            }
+        }
+        foreach (WuShiItem stone in stones)
+        {
+            Assert.Equal(2, stone.line.positionCount);
+        }
+        float offset = beams.mainTextureOffset.x;
+        Host.Frame();
+        // The shared beam texture scrolls once a frame for each of the eight lit beams.
+        Assert.Equal(-8 * Time.deltaTime * 0.8f, beams.mainTextureOffset.x - offset, 3);
+        Host.RunFor(1.5f);
+        Assert.Equal(new Vector3(0, 2, 6.5f), game.center.position);
+        Assert.True(game.hasFinish);
+        Assert.Equal("1", level.save());
+        Assert.Empty(Host.errors);
+    }
 }
