@@ -419,4 +419,44 @@ public class BoardGameTests
         Assert.Equal("1", level.save());
         Assert.Empty(Host.errors);
     }
+
+    // J69: the relic (tool 4) is picked up and opened from its slot; a tap draws it near and adds
+    // the clue; a drag then turns it, but no further than its window.
+    [Fact]
+    public void RelicInspectedAddsItsClueAndTurnsWithinItsWindow()
+    {
+        WuShiShow relic = null;
+        Level level = Level.load(3, l =>
+        {
+            PickUpItem find = l.item<PickUpItem>("Relic", l.start, new Vector3(0, -1, 5));
+            find.itemid = 4;
+            find.Item = new Sprite();
+            relic = l.item<WuShiShow>("RelicShow", null, Vector3.zero);
+            relic.transform.parent = node("RelicStand", new Vector3(0, 0, 3));
+            relic.transform.localPosition = Vector3.zero;
+            relic.transform.localEulerAngles = new Vector3(270, 180, 0);
+            relic.clickPos = relic.transform;
+            find.itemShow = relic.gameObject;
+        });
+        Assert.False(relic.gameObject.activeSelf);
+        Level.tap(level.steps[0], 0.7f);
+        Host.Tap(level.inventory.allItem[0].gameObject);
+        Assert.True(relic.gameObject.activeSelf);
+        Assert.False(GameInfo.checkGameInfo(GameInfo.seeWushi));
+        Level.tap(relic, 1.1f);
+        Assert.Equal(new Vector3(0, 0, -0.277f), relic.transform.localPosition);
+        Assert.True(GameInfo.checkGameInfo(GameInfo.seeWushi));
+        Assert.Equal("1|1", level.save());
+
+        Vector2 at = Level.screen(relic);
+        Host.Press(at);
+        for (int i = 1; i <= 12; i++)
+        {
+            Host.Move(at + new Vector2(40 * i, 0));
+        }
+        Host.Release();
+        // 5 degrees a frame from 180; the step that leaves the window is the last.
+        Assert.Equal(155, relic.transform.eulerAngles.y, 2);
+        Assert.Empty(Host.errors);
+    }
 }
