@@ -92,9 +92,8 @@ public class RotPanGame : ActionItem
 			index = Mathf.RoundToInt(transform.localEulerAngles.z / snap);
 			transform.DOLocalRotate(new Vector3(selfRx, selfRy, index * snap), 0.2f).OnComplete(zhuanRunOver);
 
-			// Releasing on slot 0 blocks clicks. Only reaching slot 6 in zhuanRunOver enables them
-			// again.
-			if (index == 0)
+			// Releasing on the solving slot 6 blocks clicks until zhuanRunOver enables them again.
+			if (index == 6)
 			{
 				GameManager.instance.setCanNotClick();
 			}

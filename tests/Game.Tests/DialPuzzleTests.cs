@@ -1,0 +1,329 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Dial and rotation puzzles (jobs J36-J49), solved as a player does: the pointer grabs a dial and
+// turns it around its centre, or slides across a tile, wheel or eye, and lets go.
+public class DialPuzzleTests
+{
+    public DialPuzzleTests()
+    {
+        Play.reset(null, 7);
+    }
+
+    // Grabs at `from` degrees on a small circle around c (in the plane of x and v, v up by
+    // default), moves at most 10 degrees a frame to `to`, lets go and waits.
+    static void turn(Vector3 c, float from, float to, float wait = 1, Vector3? v = null)
+    {
+        int n = (int)Math.Ceiling(Math.Abs(to - from) / 10) + 1;
+        for (int i = 0; i <= n; i++)
+        {
+            float a = (from + (to - from) * i / n) * Mathf.Deg2Rad;
+            Vector2 p = Camera.main.WorldToScreenPoint(c + 0.3f * (Mathf.Cos(a) * Vector3.right + Mathf.Sin(a) * (v ?? Vector3.up)));
+            if (i == 0) Host.Press(p); else Host.Move(p);
+        }
+        Host.Release();
+        Host.RunFor(wait);
+    }
+
+    // Turns a dial by `deg` (anticlockwise on screen) on an arc that keeps right of its centre.
+    static void dial(Component c, float deg, float wait = 1, Vector3? v = null)
+    {
+        turn(c.transform.position, -deg / 2, deg / 2, wait, v);
+    }
+
+    // A slide of the pointer across c by (dx, dy) pixels, then the snap.
+    static void slide(Component c, float dx, float dy, float wait = 0.6f)
+    {
+        Host.Drag(Level.screen(c), Level.screen(c) + new Vector2(dx, dy), 15);
+        Host.RunFor(wait);
+    }
+
+    // The short way round from step 0 to step k of `per` steps, in degrees.
+    static float near(int k, int per)
+    {
+        k = ((k % per) + per) % per;
+        return (k > per / 2 ? k - per : k) * 360f / per;
+    }
+
+    static Transform node(string name, Vector3 at, Transform parent = null)
+    {
+        return Level.node(name, parent, at).transform;
+    }
+
+    static T part<T>(string name, Vector3 at, Transform parent = null) where T : Component
+    {
+        GameObject go = Level.node(name, parent, at);
+        go.AddComponent<BoxCollider>();
+        return go.AddComponent<T>();
+    }
+
+    Level level;
+
+    // A level whose start view holds the puzzle at (0, 0, z), plus what `fill` adds.
+    T load<T>(Action<Level, T> fill = null, float z = 6) where T : ActionItem
+    {
+        T game = null;
+        level = Level.load(3, l =>
+        {
+            game = l.item<T>("Game", l.start, new Vector3(0, 0, z));
+            if (fill != null) fill(l, game);
+        });
+        return game;
+    }
+
+    static Transform[] nodes(string name, int n, Func<int, Vector3> at)
+    {
+        return Enumerable.Range(0, n).Select(i => node(name + i, at(i))).ToArray();
+    }
+
+    static T[] parts<T>(string name, int n, Func<int, Vector3> at) where T : Component
+    {
+        return Enumerable.Range(0, n).Select(i => part<T>(name + i, at(i))).ToArray();
+    }
+
+    // A view that shows the clue `info`; looking at it and coming back opens the puzzle again.
+    static void clue(Level l, ActionItem game)
+    {
+        game.tipInfo = GameInfo.seeBook;
+        CameraMoveByClick view = l.viewpoint("Clue", new Vector3(4, 3, 6), new Vector3(0, 5, 0), new Vector3(0, 5, 5));
+        l.start.nextRoad.Add(view);
+        l.item<GetGameInfoItem>("Book", view, Vector3.zero, "0", false).info = GameInfo.seeBook;
+    }
+
+    void readClue()
+    {
+        Level.tap(level.start.nextRoad[0], 1.3f);
+        level.tap("Back", 1.3f);
+    }
+
+    void solved(string save = "1")
+    {
+        Assert.Equal(save, level.save());
+        Assert.Empty(Host.errors);
+    }
+
+    FuwenRotGame fuwenRot()
+    {
+        return load<FuwenRotGame>();
+    }
+
+    [Fact]
+    public void FuwenRotTakesTheFiveReleasesInOrderAndAWrongOneStartsOver()
+    {
+        FuwenRotGame game = fuwenRot();
+        foreach (int k in new[] { 7, 1, 2, 6, 5, 3, 7, 2, 6, 5 })
+        {
+            dial(game, near(k, 8));
+        }
+        Assert.False(game.hasFinish);
+        dial(game, near(3, 8));
+        solved();
+    }
+
+    RotPanGame rotPan()
+    {
+        return load<RotPanGame>((l, g) => g.upItem = node("Up", new Vector3(0, 1, 6)));
+    }
+
+    [Fact]
+    public void RotPanTurnedToSlotSixRaisesItsItem()
+    {
+        RotPanGame game = rotPan();
+        dial(game, 0);
+        Assert.False(level.manager.allCanNotTouch);
+        dial(game, 90);
+        Assert.False(game.hasFinish);
+        dial(game, 90, 1.3f);
+        Assert.Equal(0.0016f, game.upItem.localPosition.z, 5);
+        solved();
+    }
+
+    RotPanItem rotPanItem()
+    {
+        return load<RotPanItem>((l, g) =>
+        {
+            g.allMoveP = nodes("Part", 6, j => new Vector3(j, 2, 6));
+            RotPanItem other = l.item<RotPanItem>("Disc", l.start, new Vector3(-3, 0, 6));
+            other.allMoveP = nodes("Other", 6, j => new Vector3(j, 3, 6));
+        });
+    }
+
+    [Fact]
+    public void RotPanDiscsTurnedToZeroSlideTheirParts()
+    {
+        rotPanItem();
+        RotPanItem[] discs = level.steps.Cast<RotPanItem>().ToArray();
+        dial(discs[0], 20);
+        Assert.False(discs[0].hasFinish);
+        foreach (RotPanItem disc in discs)
+        {
+            Assert.NotEqual(0, disc.index);
+            dial(disc, near(-disc.index, 6), 1.3f);
+            Assert.True(disc.hasFinish);
+            Assert.Equal(6.007f, disc.allMoveP[5].position.z, 3);
+        }
+        solved("1|1");
+    }
+
+    RotPanLvl1Game1 rings4()
+    {
+        return load<RotPanLvl1Game1>((l, g) =>
+        {
+            g.allCubeItem = parts<RotPanLvl1Item>("Ring", 4, i => new Vector3(i * 2 - 3, 0, 6));
+            foreach (RotPanLvl1Item ring in g.allCubeItem)
+            {
+                ring.conn = node("Conn", ring.transform.position + Vector3.up);
+            }
+            g.allCamera = nodes("Cam", 4, i => Vector3.zero);
+        }, 30);
+    }
+
+    [Fact]
+    public void RotPanLvl1RingsReadOneToFour()
+    {
+        RotPanLvl1Game1 game = rings4();
+        for (int i = 0; i < 4; i++)
+        {
+            dial(game.allCubeItem[i], near(i < 3 ? i + 1 : 0, 5) + 20);
+        }
+        Assert.False(game.hasFinish);
+        dial(game.allCubeItem[3], near(4, 5));
+        Assert.Equal(288, game.allCubeItem[3].conn.localEulerAngles.z, 2);
+        solved();
+    }
+
+    RotStarGame star()
+    {
+        return load<RotStarGame>((l, g) =>
+        {
+            l.item<PickUpItem>("Key", l.start, new Vector3(0, -2, 6), "0", false).Item = new Sprite();
+            g.allPan = nodes("Pan", 5, i => new Vector3(i * 2.5f - 5, 2, 6));
+            g.allItem = parts<RotStarItem>("Disc", 5, i => new Vector3(i * 2.5f - 5, 0, 6));
+            foreach (RotStarItem disc in g.allItem)
+            {
+                disc.rotTrans = node("Star", disc.transform.position, disc.transform);
+                disc.useItem = part<RotKeyPickUp>("KeyIn", disc.transform.position + new Vector3(0.8f, -1, 1));
+                disc.useItem.canPickUp = true;
+                disc.useItem.Item = new Sprite();
+                disc.useItem.gameObject.SetActive(false);
+            }
+        }, 30);
+    }
+
+    [Fact]
+    public void RotStarDiscsTurnWithTheKeyInUntilAllFiveAlign()
+    {
+        RotStarGame game = star();
+        Level.tap(level.start.actionItems[1], 0.7f);
+        dial(game.allItem[1], -60);
+        Assert.Equal(0, game.allItem[1].rotTrans.localEulerAngles.y, 3);
+        for (int i = 0; i < 5; i++)
+        {
+            int k = Mathf.RoundToInt(game.allPan[i].localEulerAngles.z / 60);
+            if (k > 0)
+            {
+                Host.Tap(level.inventory.allItem[0].gameObject);
+                Level.tap(game.allItem[i], 0.6f);
+                dial(game.allItem[i], -k * 60, 0.4f);
+                Level.tap(game.allItem[i].useItem, 0.7f);
+            }
+        }
+        Assert.True(game.hasFinish);
+        solved();
+    }
+
+    RotZhuGame pillars()
+    {
+        return load<RotZhuGame>((l, g) =>
+        {
+            g.allItem = parts<RotZhuItem>("Pillar", 4, i => new Vector3(i * 2 - 3, 0, 6));
+            g.allItem[3].transform.localEulerAngles = new Vector3(0, 0, 270);
+            g.allCameraPos = nodes("Cam", 4, i => Vector3.zero);
+        }, 30);
+    }
+
+    [Fact]
+    public void RotZhuPillarsTurnToTheirSteps()
+    {
+        RotZhuGame game = pillars();
+        dial(game.allItem[0], 30, 0.6f);
+        dial(game.allItem[2], 120, 0.6f);
+        dial(game.allItem[3], -180, 0.6f);
+        Assert.False(game.hasFinish);
+        dial(game.allItem[0], 30, 0.6f);
+        Assert.Equal(90, game.allItem[3].transform.localEulerAngles.z, 2);
+        solved();
+    }
+
+    RotZhuLvl1Game pillars5(bool withClue = true)
+    {
+        return load<RotZhuLvl1Game>((l, g) =>
+        {
+            g.allCubeItem = parts<RotZhuLvl1Item>("Pillar", 4, i => new Vector3(i * 2 - 3, 0, 6));
+            g.allCamera = nodes("Cam", 4, i => Vector3.zero);
+            if (withClue) clue(l, g);
+        }, 30);
+    }
+
+    [Fact]
+    public void RotZhuLvl1PillarsCountOnceTheClueIsKnown()
+    {
+        RotZhuLvl1Game game = pillars5();
+        int[] dx = { 360, -720, 720, -360 };
+        for (int i = 0; i < 4; i++)
+        {
+            slide(game.allCubeItem[i], dx[i], 0);
+        }
+        Assert.Equal(new[] { 4, 2, 3, 1 }, game.allCubeItem.Select(p => p.index));
+        Assert.False(game.hasFinish);
+        readClue();
+        solved();
+    }
+
+    RotRingGame rings()
+    {
+        RotRingGame game = null;
+        level = Level.load(3, l =>
+        {
+            Transform table = node("Table", new Vector3(0, -3, 8));
+            table.localEulerAngles = new Vector3(90, 0, 0);
+            BoxCollider plane = table.gameObject.AddComponent<BoxCollider>();
+            plane.size = new Vector3(30, 30, 0.001f);
+            plane.enabled = false;
+            RingItem[] all = Enumerable.Range(0, 5).Select(i =>
+            {
+                GameObject go = Level.node("Ring" + i, table, new Vector3(i * 2.5f - 5, -3, 8));
+                go.transform.localScale = new Vector3(1, 1, 0.0001f);
+                go.AddComponent<MeshCollider>();
+                RingItem ring = go.AddComponent<RingItem>();
+                ring.boxC = plane;
+                return ring;
+            }).ToArray();
+            // The rings wake before the game, which hides them.
+            game = l.item<RotRingGame>("Game", l.start, new Vector3(0, 0, 30));
+            game.allRing = all;
+            game.seeDoor = node("Door", Vector3.zero).gameObject;
+        });
+        return game;
+    }
+
+    [Fact]
+    public void RotRingLinkedRingsAllTurnedToZeroShowTheDoor()
+    {
+        RotRingGame game = rings();
+        RingItem[] all = game.allRing;
+        int before = all[0].index;
+        dial(all[4], 10, 0.4f, Vector3.forward);
+        Assert.Equal(before, all[0].index);
+        foreach (int i in new[] { 4, 3, 1, 2, 0 })
+        {
+            dial(all[i], near(all[i].index, 12), 0.4f, Vector3.forward);
+            Assert.Equal(0, all[i].index);
+        }
+        Assert.True(game.seeDoor.activeSelf);
+        Assert.All(all, r => Assert.Equal(0, r.transform.localEulerAngles.z, 2));
+        solved();
+    }
+}
