@@ -76,7 +76,7 @@ public class EyeItem : MonoBehaviour
 			{
 				float z = MouseManager.instance.mousex;
 				// Drag speed is scaled by deltaTime so it does not depend on frame rate.
-				transform.Rotate(Vector3.up, -z * speed * Time.deltaTime);
+				transform.Rotate(Vector3.forward, -z * speed * Time.deltaTime);
 			}
 			else
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -325,5 +326,163 @@ public class DialPuzzleTests
         Assert.True(game.seeDoor.activeSelf);
         Assert.All(all, r => Assert.Equal(0, r.transform.localEulerAngles.z, 2));
         solved();
+    }
+
+    RotCubeGame tiles()
+    {
+        return load<RotCubeGame>((l, g) =>
+        {
+            g.allCubeItem = parts<RotCubeItem>("Tile", 20, i => new Vector3(i % 5 * 1.5f - 3, 2.25f - i / 5 * 1.5f, 8));
+            g.allDoor = nodes("Door", 4, i => new Vector3(i, 5, 8));
+            g.allCamera = nodes("Cam", 4, i => Vector3.zero);
+        }, 30);
+    }
+
+    [Fact]
+    public void RotCubeTilesTurnedBackOpenTheDoorsRowByRow()
+    {
+        RotCubeGame game = tiles();
+        Transform first = game.allCubeItem[0].transform;
+        float z = first.localEulerAngles.z;
+        slide(first, -150, 0);
+        Assert.Equal(z, first.localEulerAngles.z, 2);
+        foreach (RotCubeItem tile in game.allCubeItem)
+        {
+            int k = Mathf.RoundToInt(tile.transform.localEulerAngles.z / 90) % 4;
+            slide(tile, k < 3 ? 450 * k : -450, 0, 0.3f);
+        }
+        Assert.Equal(-0.24f, game.allDoor[3].localPosition.z, 3);
+        solved();
+    }
+
+    RememberGame keys()
+    {
+        return load<RememberGame>((l, g) =>
+        {
+            g.rotItem = part<ReRotItem>("Dial", new Vector3(0, 0, 6));
+            g.allKey = nodes("Key", 8, i => new Vector3(i - 3.5f, 0.0028f, 7));
+        }, 30);
+    }
+
+    [Fact]
+    public void RememberKeysGoDownInTheHiddenOrderAndAWrongOneLiftsThemAll()
+    {
+        RememberGame game = keys();
+        int[] order = (int[])typeof(RememberGame).GetField("passInt", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+        int at = 0;
+        Action<int> press = k =>
+        {
+            dial(game.rotItem, near(k - at, 8), 1.2f);
+            at = k;
+        };
+        press(order[0]);
+        press(order[2]);
+        Assert.Equal(0.0028f, game.allKey[order[0]].localPosition.y, 5);
+        foreach (int k in order)
+        {
+            press(k);
+        }
+        Assert.All(game.allKey, key => Assert.Equal(0.005f, key.localPosition.y, 5));
+        solved();
+    }
+
+    ZhuanFuwenGame swaps()
+    {
+        return load<ZhuanFuwenGame>((l, g) =>
+        {
+            g.allItem = nodes("Tile", 6, i => new Vector3(i * 1.2f - 3, 0, 6));
+            g.allZhuan = parts<ZhuanItem>("Turn", 5, i => new Vector3(i * 1.2f - 2.4f, 0, 6));
+            foreach (ZhuanItem turner in g.allZhuan)
+            {
+                turner.rotTrans = turner.transform;
+            }
+            g.zhuLeft = node("Left", Vector3.zero);
+            g.zhuRight = node("Right", Vector3.zero);
+        }, 30);
+    }
+
+    [Fact]
+    public void ZhuanHalfTurnsSwapTheTilesIntoTheRuneOrder()
+    {
+        ZhuanFuwenGame game = swaps();
+        Transform[] tiles = game.allItem.ToArray();
+        dial(game.allZhuan[0], 60, 0.4f);
+        Assert.Equal(-3, tiles[0].position.x, 3);
+        int[] a = { 0, 1, 2, 3, 4, 5 }, pass = { 4, 3, 0, 5, 2, 1 };
+        for (int p = 0; p < 6; p++)
+        {
+            for (int j = Array.IndexOf(a, pass[p]); j > p; j--)
+            {
+                dial(game.allZhuan[j - 1], 180, 0.4f);
+                a[j] = a[j - 1];
+                a[j - 1] = pass[p];
+            }
+        }
+        Host.RunFor(1);
+        Assert.Equal(-3, tiles[4].position.x, 3);
+        Assert.Equal(0.73f, game.zhuLeft.localPosition.z, 3);
+        solved();
+    }
+
+    ScrollNumGame wheels(bool withClue = true)
+    {
+        return load<ScrollNumGame>((l, g) =>
+        {
+            g.allItem = parts<NumItemLvl1>("Wheel", 3, i => new Vector3(i * 1.5f - 1.5f, 0, 6));
+            foreach (NumItemLvl1 wheel in g.allItem)
+            {
+                wheel.transform.localEulerAngles = new Vector3(0, 0, -90);
+            }
+            if (withClue) clue(l, g);
+        }, 30);
+    }
+
+    [Fact]
+    public void ScrollNumWheelsReadFourTwoFiveOnceTheClueIsKnown()
+    {
+        ScrollNumGame game = wheels();
+        int[] dy = { -240, -120, 300 };
+        for (int i = 0; i < 3; i++)
+        {
+            slide(game.allItem[i], 0, dy[i]);
+        }
+        Assert.Equal(new[] { 4, 2, 5 }, game.allItem.Select(w => w.index));
+        Assert.False(game.hasFinish);
+        readClue();
+        Assert.False(game.allItem[0].GetComponent<BoxCollider>().enabled);
+        solved();
+    }
+
+    LionEyeGame lion()
+    {
+        return load<LionEyeGame>((l, g) =>
+        {
+            g.leftEye = part<EyeItem>("LeftEye", new Vector3(-1.5f, 0, 6));
+            g.rightEye = part<EyeItem>("RightEye", new Vector3(1.5f, 0, 6));
+            g.leftEye.endX = 45;
+            g.rightEye.endX = 300;
+            g.leftEye.transform.localEulerAngles = g.rightEye.transform.localEulerAngles = new Vector3(60, 0, 0);
+            g.onBtn = l.item<LionOnBtn>("Nose", l.start, new Vector3(0, -2, 6));
+            g.seeEye = part<BoxCollider>("SeeEye", new Vector3(0, 0, 20));
+        }, 30);
+    }
+
+    [Fact]
+    public void LionEyesLevelledAndTurnedLetTheNoseButtonIn()
+    {
+        LionEyeGame game = lion();
+        Vector3 nose = game.onBtn.transform.localPosition;
+        Level.tap(game.onBtn, 1.1f);
+        Assert.Equal(nose, game.onBtn.transform.localPosition);
+        foreach (EyeItem eye in new[] { game.leftEye, game.rightEye })
+        {
+            slide(eye, 0, 225, 0.1f);
+            Assert.Equal(Vector3.zero, eye.transform.localEulerAngles);
+            slide(eye, -5 * near(eye.endX, 360), 0, 0.1f);
+        }
+        Assert.True(game.hasFinish);
+        Assert.False(game.seeEye.enabled);
+        Level.tap(game.onBtn, 0.9f);
+        solved("1|1");
     }
 }
