@@ -485,4 +485,82 @@ public class DialPuzzleTests
         Level.tap(game.onBtn, 0.9f);
         solved("1|1");
     }
+
+    // The turning dial faces the camera; gear slot s starts s * 30 degrees clockwise of the right
+    // gap. A gear at the left or right gap slides out of the ring when clicked.
+    FuwenGame gears()
+    {
+        return load<FuwenGame>((l, g) =>
+        {
+            g.transform.localEulerAngles = new Vector3(90, 0, 0);
+            g.transform.localScale = Vector3.one * 30;
+            g.zhuan = part<FuwenZhuanPan>("Dial", new Vector3(0, 0, 10), g.transform);
+            g.zhuan.transform.localScale = Vector3.one / 30;
+            g.zhuan.transform.localEulerAngles = new Vector3(0, 90, -90);
+            g.allItem = Enumerable.Range(0, 12).Select(i =>
+            {
+                float a = -i * 30 * Mathf.Deg2Rad;
+                Transform gear = part<BoxCollider>("Gear" + i, new Vector3(2.5f * Mathf.Cos(a), 2.5f * Mathf.Sin(a), 10), g.zhuan.transform).transform;
+                gear.localScale = Vector3.one * 0.4f;
+                node("Rune", gear.position, gear);
+                return gear;
+            }).ToArray();
+            g.allOutGlow = nodes("Glow", 12, i => Vector3.zero).Select(t => t.gameObject).ToArray();
+            g.outFuwen = node("Out", Vector3.zero).gameObject;
+            g.seeEndGame = node("Closed", Vector3.zero).gameObject;
+        }, 10);
+    }
+
+    // Turns the dial until it stands `off` slots from its start.
+    static void spin(FuwenGame game, int off)
+    {
+        dial(game.zhuan, near(off + 3 - game.zhuan.index, 12), 0.4f);
+    }
+
+    [Fact]
+    public void FuwenGearsSwappedThroughTheGapsBackIntoTheirSlots()
+    {
+        FuwenGame game = gears();
+        int[] tar = (int[])((int[])typeof(FuwenGame).GetField("tarIndex", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game)).Clone();
+        Level.tap(game.allItem[3], 0.6f);
+        Assert.Same(game.zhuan.transform, game.allItem[3].parent);
+        for (int a = 0; a < 12; a++)
+        {
+            int b = Array.IndexOf(tar, a);
+            if (b == a) continue;
+            Transform left = game.allItem[a], right = game.allItem[b];
+            spin(game, a - 6);
+            Level.tap(left, 0.6f);
+            spin(game, b);
+            Level.tap(right, 0.6f);
+            spin(game, a);
+            Level.tap(right, 0.6f);
+            spin(game, b - 6);
+            Level.tap(left, 0.6f);
+            tar[b] = tar[a];
+            tar[a] = a;
+        }
+        spin(game, 0);
+        Host.RunFor(0.6f);
+        Assert.Equal(-2.5f, game.allItem[6].position.x, 2);
+        Assert.False(game.seeEndGame.activeSelf);
+        solved();
+    }
+
+    [Fact]
+    public void TheHintSolvesEachDialPuzzle()
+    {
+        foreach (Func<ActionItem> build in new Func<ActionItem>[] { fuwenRot, rotPan, rotPanItem, rings4, star, pillars, () => pillars5(false), rings, tiles, keys, swaps, () => wheels(false), lion, gears })
+        {
+            PlayerPrefs.DeleteKey("level3");
+            ActionItem game = build();
+            Data.instance.saveTipsNum(9);
+            // The hint button sits in a corner, clear of the puzzle.
+            level.buttons["Hint"].transform.position = new Vector3(1200, 680, 0);
+            level.tap("Hint", 9);
+            Assert.True(game.hasFinish, game.name);
+            Assert.StartsWith("1", level.save());
+        }
+        Assert.Empty(Host.errors);
+    }
 }
