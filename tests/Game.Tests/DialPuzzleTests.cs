@@ -84,7 +84,7 @@ public class DialPuzzleTests
         return Enumerable.Range(0, n).Select(i => part<T>(name + i, at(i))).ToArray();
     }
 
-    // A view that shows the clue `info`; looking at it and coming back opens the puzzle again.
+    // A view that shows the puzzle's clue; looking at it and coming back turns the puzzle on again.
     static void clue(Level l, ActionItem game)
     {
         game.tipInfo = GameInfo.seeBook;
@@ -132,6 +132,7 @@ public class DialPuzzleTests
     public void RotPanTurnedToSlotSixRaisesItsItem()
     {
         RotPanGame game = rotPan();
+        // A release on slot 0 leaves the room's buttons working.
         dial(game, 0);
         Assert.False(level.manager.allCanNotTouch);
         dial(game, 90);
@@ -168,7 +169,7 @@ public class DialPuzzleTests
         solved("1|1");
     }
 
-    RotPanLvl1Game1 rings4()
+    RotPanLvl1Game1 ringsLvl1()
     {
         return load<RotPanLvl1Game1>((l, g) =>
         {
@@ -184,7 +185,8 @@ public class DialPuzzleTests
     [Fact]
     public void RotPanLvl1RingsReadOneToFour()
     {
-        RotPanLvl1Game1 game = rings4();
+        RotPanLvl1Game1 game = ringsLvl1();
+        // Each ring lets go 20 degrees past its stop and snaps back; ring 3 stays short of it.
         for (int i = 0; i < 4; i++)
         {
             dial(game.allCubeItem[i], near(i < 3 ? i + 1 : 0, 5) + 20);
@@ -217,6 +219,7 @@ public class DialPuzzleTests
     public void RotStarDiscsTurnWithTheKeyInUntilAllFiveAlign()
     {
         RotStarGame game = star();
+        // The key is taken; a disc it is not in does not turn.
         Level.tap(level.start.actionItems[1], 0.7f);
         dial(game.allItem[1], -60);
         Assert.Equal(0, game.allItem[1].rotTrans.localEulerAngles.y, 3);
@@ -240,6 +243,7 @@ public class DialPuzzleTests
         return load<RotZhuGame>((l, g) =>
         {
             g.allItem = parts<RotZhuItem>("Pillar", 4, i => new Vector3(i * 2 - 3, 0, 6));
+            // Pillar 3 stands at 270 degrees, so its target of -6 steps reads back within 0..360.
             g.allItem[3].transform.localEulerAngles = new Vector3(0, 0, 270);
             g.allCameraPos = nodes("Cam", 4, i => Vector3.zero);
         }, 30);
@@ -249,6 +253,7 @@ public class DialPuzzleTests
     public void RotZhuPillarsTurnToTheirSteps()
     {
         RotZhuGame game = pillars();
+        // Pillar 0 is one step short until the last turn.
         dial(game.allItem[0], 30, 0.6f);
         dial(game.allItem[2], 120, 0.6f);
         dial(game.allItem[3], -180, 0.6f);
@@ -258,7 +263,7 @@ public class DialPuzzleTests
         solved();
     }
 
-    RotZhuLvl1Game pillars5(bool withClue = true)
+    RotZhuLvl1Game pillarsLvl1(bool withClue = true)
     {
         return load<RotZhuLvl1Game>((l, g) =>
         {
@@ -271,7 +276,7 @@ public class DialPuzzleTests
     [Fact]
     public void RotZhuLvl1PillarsCountOnceTheClueIsKnown()
     {
-        RotZhuLvl1Game game = pillars5();
+        RotZhuLvl1Game game = pillarsLvl1();
         int[] dx = { 360, -720, 720, -360 };
         for (int i = 0; i < 4; i++)
         {
@@ -315,9 +320,11 @@ public class DialPuzzleTests
     {
         RotRingGame game = rings();
         RingItem[] all = game.allRing;
+        // A turn short of a step snaps back, with the rings it drags along.
         int before = all[0].index;
         dial(all[4], 10, 0.4f, Vector3.forward);
         Assert.Equal(before, all[0].index);
+        // Each ring drags along only rings later in this order.
         foreach (int i in new[] { 4, 3, 1, 2, 0 })
         {
             dial(all[i], near(all[i].index, 12), 0.4f, Vector3.forward);
@@ -342,6 +349,7 @@ public class DialPuzzleTests
     public void RotCubeTilesTurnedBackOpenTheDoorsRowByRow()
     {
         RotCubeGame game = tiles();
+        // A short slide snaps the tile back.
         Transform first = game.allCubeItem[0].transform;
         float z = first.localEulerAngles.z;
         slide(first, -150, 0);
@@ -368,6 +376,7 @@ public class DialPuzzleTests
     public void RememberKeysGoDownInTheHiddenOrderAndAWrongOneLiftsThemAll()
     {
         RememberGame game = keys();
+        // The order the seed shuffled, which a player finds by trying.
         int[] order = (int[])typeof(RememberGame).GetField("passInt", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
         int at = 0;
         Action<int> press = k =>
@@ -406,6 +415,7 @@ public class DialPuzzleTests
     {
         ZhuanFuwenGame game = swaps();
         Transform[] tiles = game.allItem.ToArray();
+        // A turn short of half snaps back without a swap; then neighbours swap into the order.
         dial(game.allZhuan[0], 60, 0.4f);
         Assert.Equal(-3, tiles[0].position.x, 3);
         int[] a = { 0, 1, 2, 3, 4, 5 }, pass = { 4, 3, 0, 5, 2, 1 };
@@ -471,6 +481,8 @@ public class DialPuzzleTests
     public void LionEyesLevelledAndTurnedLetTheNoseButtonIn()
     {
         LionEyeGame game = lion();
+        // Pressed too early, the nose button bounces back. A slide up levels an eye, a sideways
+        // slide turns it to endX.
         Vector3 nose = game.onBtn.transform.localPosition;
         Level.tap(game.onBtn, 1.1f);
         Assert.Equal(nose, game.onBtn.transform.localPosition);
@@ -522,6 +534,8 @@ public class DialPuzzleTests
     {
         FuwenGame game = gears();
         int[] tar = (int[])((int[])typeof(FuwenGame).GetField("tarIndex", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game)).Clone();
+        // A gear away from the gaps stays put. Slots a and b swap gears: a out at the left gap, b
+        // out at the right, then each in where the other was.
         Level.tap(game.allItem[3], 0.6f);
         Assert.Same(game.zhuan.transform, game.allItem[3].parent);
         for (int a = 0; a < 12; a++)
@@ -550,7 +564,7 @@ public class DialPuzzleTests
     [Fact]
     public void TheHintSolvesEachDialPuzzle()
     {
-        foreach (Func<ActionItem> build in new Func<ActionItem>[] { fuwenRot, rotPan, rotPanItem, rings4, star, pillars, () => pillars5(false), rings, tiles, keys, swaps, () => wheels(false), lion, gears })
+        foreach (Func<ActionItem> build in new Func<ActionItem>[] { fuwenRot, rotPan, rotPanItem, ringsLvl1, star, pillars, () => pillarsLvl1(false), rings, tiles, keys, swaps, () => wheels(false), lion, gears })
         {
             PlayerPrefs.DeleteKey("level3");
             ActionItem game = build();
