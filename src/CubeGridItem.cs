@@ -20,7 +20,8 @@ public class CubeGridItem : MonoBehaviour
 
     private void OnMouseDown()
     {
-        callBack(this);
+        if (enabled)
+            callBack(this);
     }
 
     public delegate void OnPush(CubeGridItem item);

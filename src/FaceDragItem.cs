@@ -30,6 +30,7 @@ public class FaceDragItem : MonoBehaviour
 
     private void Awake(){
         box = transform.GetComponent<BoxCollider> ();
+        connBase = connItem.localPosition.z;
     }
 
     public void initIndex(int index){ // 设置形象序号并且归位(动画)

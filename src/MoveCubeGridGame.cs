@@ -192,8 +192,7 @@ public class MoveCubeGridGame : ActionItem
                 if (allItem[i, j] != null)
                 {
                     // Only the component is turned off, not the collider. OnMouseDown is still
-                    // delivered to disabled MonoBehaviours, so the canDown flag is what actually
-                    // blocks input.
+                    // delivered to disabled MonoBehaviours, so CubeGridItem checks enabled itself.
                     allItem[i, j].enabled = false;
                 }
             }

@@ -118,7 +118,7 @@ public class PushGame : ActionItem
     {
         for (int i = 0; i < num; i++)
         {
-            // Disabling the component stops OnMouseDown, so stones ignore clicks.
+            // OnMouseDown still reaches a disabled stone; PushItem checks enabled, so it ignores clicks.
             allItem[i].enabled = false;
         }
 

@@ -20,7 +20,7 @@ public class PushItem : MonoBehaviour
 
     private void OnMouseDown()
     {
-        if (!isPush)
+        if (!isPush && enabled)
         {
             isPush = true;
             SoundManager.instance.PlayAudioEffect("stoneMoveVeryFast");
