@@ -139,6 +139,8 @@ public class GridPuzzleTests
         });
     }
 
+    // Goal rows 0,0,3,3,4. Each digit presses a colour: the first press picks its loop, the next
+    // ones move the loop's pegs a cell; colour 3 before its peg has come in does nothing.
     [Fact]
     public void GroundPegsGoRoundTheirLoopsOneAfterAnother()
     {
@@ -211,7 +213,7 @@ public class GridPuzzleTests
         }
         for (int i = 0; i < 9; i++)
         {
-            Assert.Equal(g.emptyT.parent.GetChild(i).position, t[i]?.transform.position ?? g.emptyT.position);
+            Assert.Equal(board.GetChild(i).position, t[i]?.transform.position ?? g.emptyT.position);
         }
         done(g);
     }
@@ -269,6 +271,7 @@ public class GridPuzzleTests
         });
     }
 
+    // Slot 0 is not next to the empty slot 5; then the empty goes 5-6-7-1-0-3-4-5.
     [Fact]
     public void MoveItemTilesRoundTheTrackToTheirSlotsRaiseTheGem()
     {
@@ -295,6 +298,7 @@ public class GridPuzzleTests
         return game<PushGame>(g => g.allItem = pieces<PushItem>(4));
     }
 
+    // The right order without the clue lifts the stones again; with it the game finishes.
     [Fact]
     public void PushStonesInOrderFinishOnlyWithTheWuShiClue()
     {
@@ -551,5 +555,21 @@ public class GridPuzzleTests
         PushItem s = push().allItem[0];
         tap(s, 0.6f);
         Assert.Equal(0, local(s, 1));
+    }
+
+    // Each puzzle's hint (GameManager calls its showTip for one tip) solves it and saves the step.
+    [Fact]
+    public void HintsSolveEachPuzzleForOneTip()
+    {
+        foreach (Func<ActionItem> build in new Func<ActionItem>[] { corner, fuwen, ground, match, cube, plane, moveItem, push, qube, upAndDown, box, zhu, pingHeng })
+        {
+            Play.reset();
+            ActionItem g = build();
+            level.tap("Hint", 2);
+            Assert.True(g.hasFinish, g.GetType().Name);
+            Assert.StartsWith("1", level.save());
+            Assert.Equal(4, Data.instance.TipNum);
+        }
+        Assert.Empty(Host.errors);
     }
 }
