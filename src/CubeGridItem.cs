@@ -21,7 +21,9 @@ public class CubeGridItem : MonoBehaviour
     private void OnMouseDown()
     {
         if (enabled)
+        {
             callBack(this);
+        }
     }
 
     public delegate void OnPush(CubeGridItem item);
