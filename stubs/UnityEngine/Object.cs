@@ -223,9 +223,5 @@ namespace UnityEngine
             Engine.step(co);
             return co;
         }
-
-        public void StopCoroutine(Coroutine co) { Engine.coroutines.Remove(co); }
-
-        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
     }
 }

@@ -171,7 +171,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return prefs.ContainsKey(key); }
         public static void DeleteKey(string key) { prefs.Remove(key); }
-        public static void DeleteAll() { prefs.Clear(); }
         public static void SetInt(string key, int value) { prefs[key] = value; }
         public static void SetFloat(string key, float value) { prefs[key] = value; }
         public static void SetString(string key, string value) { prefs[key] = value ?? string.Empty; }
@@ -323,7 +322,6 @@ namespace UnityEngine
         public void SetFloat(int nameID, float value) { floats[nameID] = value; }
         public float GetFloat(int nameID) { float v; floats.TryGetValue(nameID, out v); return v; }
         public void SetColor(string name, Color value) { colors[name] = value; }
-        public Color GetColor(string name) { Color v; colors.TryGetValue(name, out v); return v; }
     }
 
     public class Renderer : Component
