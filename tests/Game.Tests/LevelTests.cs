@@ -354,8 +354,13 @@ public class LevelTests
         Level level = Level.load(3, l =>
         {
             coin = l.item<PickUpItem>("Coin", l.start, new Vector3(-1, 0, 5));
+            PickUpItem shell = l.item<PickUpItem>("Shell", l.start, new Vector3(-2, 0, 5));
             stop = l.item<StopItemForever>("Stop", null, Vector3.zero, "0", false);
             stop.needStop.Add(coin);
+            stop.needCondition = 1;
+            stop.turnOnNow = true;
+            shell.nextItems = new ActionItem[] { stop };
+            shell.itemid = 5;
             GameObject box = Level.node("Box", null, new Vector3(1, 0, 5));
             lid = Level.node("Lid", box.transform, new Vector3(1, 0, 5)).AddComponent<TeshuOnEnabled>();
             lid.gameObject.AddComponent<BoxCollider>();
@@ -363,10 +368,10 @@ public class LevelTests
             lid.obj1.gameObject.AddComponent<BoxCollider>();
             lid.obj2 = Level.node("Latch", null, new Vector3(1, -1, 5)).transform;
         });
-        stop.turnOn();
+        Level.tap(level.steps[1], 1);
         Level.tap(coin, 1);
         Assert.False(coin.enabled);
-        Assert.Equal(-1, level.inventory.allItem[0].id);
+        Assert.Equal(-1, level.inventory.allItem[1].id);
         Level.tap(lid, 0.1f);
         Assert.Null(lid.transform.parent);
         Assert.Same(lid.transform, lid.obj1.parent);
