@@ -65,9 +65,9 @@ public class FuwenRotGame : ActionItem
 				// corrected to 2.
 				if (N * deg < 0) {
 					if (off > 200) {
-						off = 360 + deg - N;
+						off -= 360;
 					} else if (off < -200) {
-						off = -360 + deg - N;
+						off += 360;
 					}
 				}
 

@@ -44,13 +44,12 @@ public class FuwenZhuanPan : MonoBehaviour
                 float temp = Mathf.Rad2Deg * Mathf.Atan2 (Input.mousePosition.y - screenCenterPos.y, Input.mousePosition.x - screenCenterPos.x);
                 off = temp - deg;
                 // When the cursor crosses the ±180° seam, the raw difference jumps by about 360.
-                // For example, going from 170 to -170 gives off = -340, which is corrected to 360
-                // + 170 - (-170)... so the sign flips and the step stays small.
+                // For example, going from 170 to -170 gives off = -340, which is corrected to 20.
                 if (temp * deg < 0) {
                     if (off > 200) {
-                        off = 360 + deg - temp;
+                        off -= 360;
                     } else if (off < -200) {
-                        off = -360 + deg - temp;
+                        off += 360;
                     }
                 }
                 startx = Input.mousePosition.x;

@@ -62,11 +62,11 @@ public class ReRotItem : MonoBehaviour
                 {
                     if (off > 200)
                     {
-                        off = 360 + deg - myDeg;
+                        off -= 360;
                     }
                     else if (off < -200)
                     {
-                        off = -360 + deg - myDeg;
+                        off += 360;
                     }
                 }
 

@@ -80,11 +80,11 @@ public class RotItemZ : ActionItem
                 {
                     if (off > 200f)
                     {
-                        off = 360f + deg - num;
+                        off -= 360f;
                     }
                     else if (off < -200f)
                     {
-                        off = -360f + deg - num;
+                        off += 360f;
                     }
                 }
 

@@ -58,17 +58,17 @@ public class RotPanGame : ActionItem
 			if (startx != Input.mousePosition.x || starty != Input.mousePosition.y)
 			{
 				float myDeg = Mathf.Atan2((float)Input.mousePosition.y - screenCenterPos.y, (float)Input.mousePosition.x - screenCenterPos.x) * Mathf.Rad2Deg;
-				// dir reverses the turning sense. The wrap corrections below do not apply it.
+				// dir reverses the turning sense; a jump across the ±180 seam is wrapped back by 360.
 				off = (myDeg - deg) * dir;
 				if (myDeg * deg < 0)
 				{
 					if (off > 200)
 					{
-						off = 360 + deg - myDeg;
+						off -= 360;
 					}
 					else if (off < -200)
 					{
-						off = -360 + deg - myDeg;
+						off += 360;
 					}
 				}
 

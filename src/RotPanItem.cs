@@ -69,11 +69,11 @@ public class RotPanItem : ActionItem
                 {
                     if (off > 200)
                     {
-                        off = 360 + deg - curDeg;
+                        off -= 360;
                     }
                     else if (off < -200)
                     {
-                        off = -360 + deg - curDeg;
+                        off += 360;
                     }
                 }
 

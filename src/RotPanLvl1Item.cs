@@ -72,9 +72,9 @@ public class RotPanLvl1Item : MonoBehaviour {
 				// back into a small step.
 				if (tdeg * deg < 0) {
 					if (off > 200) {
-						off = 360 + deg - tdeg;
+						off -= 360;
 					} else if (off < -200) {
-						off = -360 + deg - tdeg;
+						off += 360;
 					}
 				}
 				Vector3 v3 = new Vector3 (0, 0, off);

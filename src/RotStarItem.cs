@@ -103,13 +103,12 @@ public class RotStarItem : MonoBehaviour
                 float curDeg = Mathf.Atan2(Input.mousePosition.y - screenCenterPos.y, Input.mousePosition.x - screenCenterPos.x) * Mathf.Rad2Deg;
                 off = curDeg - deg;
                 // When the angle crosses the ±180 seam, a jump over 200 is taken as a wrap.
-                // Example: deg -170 and curDeg 170 give off 340, which becomes -360-170-170 =
-                // -700.
+                // Example: deg -170 and curDeg 170 give off 340, which becomes 340 - 360 = -20.
                 if (curDeg * deg < 0)
                 {
                     if (off > 200)
                     {
-                        off = -360 + deg - curDeg;
+                        off -= 360;
                     }
                 }
                 // Only negative offsets rotate the disc, so it turns one way only.

@@ -107,10 +107,10 @@ public class RotZhuItem : MonoBehaviour
                 {
                     if(off>200)
                     {
-                        off = 360f +deg - v  ;
+                        off -= 360f;
                     }else if( off <-200)
                     {
-                        off = -360f + deg - v;
+                        off += 360f;
                     }
                 }
                 

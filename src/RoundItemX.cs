@@ -63,11 +63,11 @@ public class RoundItemX : ActionItem
                 {
                     if (off > 200)
                     {
-                        off = 360 + deg - newDeg;
+                        off -= 360;
                     }
                     else if (off < -200)
                     {
-                        off = -360 + deg - newDeg;
+                        off += 360;
                     }
                 }
                 // Connected items get the same per-frame delta, on X.

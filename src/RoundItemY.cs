@@ -79,11 +79,11 @@ public class RoundItemY : ActionItem
                 {
                     if (off > 200)
                     {
-                        off = 360 + deg - newDeg;
+                        off -= 360;
                     }
                     else if (off < -200)
                     {
-                        off = -360 + deg - newDeg;
+                        off += 360;
                     }
                 }
                 // The sign is applied before connected items and the total see the delta, so they

@@ -81,9 +81,9 @@ public class ZhuanItem : MonoBehaviour {
 				// fix inertia
 				if (n * deg < 0) {
 					if (off > 200) {
-						off = 360 + deg - n;
+						off -= 360;
 					} else if (off < -200f) {
-						off = -360 + deg - n;
+						off += 360;
 					}
 				}
 				curValue += off;

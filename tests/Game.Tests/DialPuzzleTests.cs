@@ -137,7 +137,8 @@ public class DialPuzzleTests
         Assert.False(level.manager.allCanNotTouch);
         dial(game, 90);
         Assert.False(game.hasFinish);
-        dial(game, 90, 1.3f);
+        // The second quarter turn goes round the dial's left side, across atan2's seam.
+        turn(game.transform.position, 150, 240, 1.3f);
         Assert.Equal(0.0016f, game.upItem.localPosition.z, 5);
         solved();
     }

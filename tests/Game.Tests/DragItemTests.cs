@@ -18,10 +18,10 @@ public class DragItemTests
     }
 
     // Press at angle `from` on a circle, go `sweep` degrees round it (anticlockwise when positive)
-    // in 10 degree steps, release and let a snap settle.
-    static void circle(Func<Vector2, Vector2> point, float from, float sweep)
+    // in `step` degree steps, release and let a snap settle.
+    static void circle(Func<Vector2, Vector2> point, float from, float sweep, float step = 10)
     {
-        int n = (int)Math.Abs(sweep / 10);
+        int n = (int)Math.Abs(sweep / step);
         for (int i = 0; i <= n; i++)
         {
             float a = (from + sweep * i / n) * Mathf.Deg2Rad;
@@ -33,9 +33,9 @@ public class DragItemTests
     }
 
     // On the screen, `r` pixels round the screen point of `c`.
-    static void crank(Component c, float r, float from, float sweep)
+    static void crank(Component c, float r, float from, float sweep, float step = 10)
     {
-        circle(v => Level.screen(c) + v * r, from, sweep);
+        circle(v => Level.screen(c) + v * r, from, sweep, step);
     }
 
     // On the top of a flat pan, 0.4 round its centre in the world x/z plane.
@@ -296,10 +296,11 @@ public class DragItemTests
             knob.needAutoDestroy = true;
         });
         crank(wheel, 40, 0, 360);
-        crank(knob, 40, 0, 300);
+        // Clockwise round the knob's left side in 30 degree steps: 300 degrees, then 70 more.
+        crank(knob, 40, 5, -300, 30);
         Assert.Equal("0|0", level.save());
         crank(wheel, 40, 0, 360);
-        crank(knob, 40, 0, 400);
+        crank(knob, 40, 5, -70);
         Assert.Equal("1|1", level.save());
         Assert.False(knob.gameObject.activeSelf);
         Assert.Empty(Host.errors);
