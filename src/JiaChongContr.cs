@@ -22,10 +22,9 @@ public class JiaChongContr : ActionItem
 
     private void Update(){
         if (canRot) {
-            // While canuse returns true the drag latches on, and it releases only on mouse-up. The
-            // rotation speed scales with horizontal mouse movement, so it does not depend on frame
-            // rate.
-            if (canuse ()) {
+            // A press latches the drag on, and it releases only on mouse-up. The rotation speed
+            // scales with horizontal mouse movement, so it does not depend on frame rate.
+            if (Input.GetMouseButtonDown (0)) {
                 _mouseDown = true;
             } else if (Input.GetMouseButtonUp (0) && _mouseDown) {
                 _mouseDown = false;

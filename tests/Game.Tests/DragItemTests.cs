@@ -395,6 +395,8 @@ public class DragItemTests
         Assert.False(box.gameObject.activeSelf);
 
         Host.Tap(slots[1].gameObject);
+        drag(new Vector2(600, 300), new Vector2(-300, 0), 10);
+        Assert.InRange(catcher.transform.localEulerAngles.y, 30, 90);
         Level.tap(catcher, 0.5f);
         Assert.Equal(1, slots[1].id);
         Level.tap(catcher);
