@@ -45,4 +45,15 @@ public class EndKeyC2GameAn1 : ActionItem
         GameManager.instance.setCanClick();
         setFinish();
     }
+
+    public override void doSaveFinish()
+    {
+        gaizi.localEulerAngles = Vector3.zero;
+        Vector3 pos = game.transform.localPosition;
+        pos.y = 0.1f;
+        game.transform.localPosition = pos;
+        game.readyNow();
+        seeBoss2Up.enabled = true;
+        setSaveFinish(true);
+    }
 }
