@@ -33,6 +33,12 @@ public class RotStarGame : ActionItem
         setFinish();
     }
 
+    public override void doSaveFinish()
+    {
+        hideBoxCollider();
+        setSaveFinish(true);
+    }
+
     void callBack(RotStarItem item)
     {
         // Solved when (index + offset) mod 6 matches for all five discs. Example: index 5 with

@@ -237,6 +237,11 @@ public class DialPuzzleTests
         }
         Assert.True(game.hasFinish);
         solved();
+        // Entered again, it comes back solved with its discs switched off.
+        game = star();
+        Assert.True(game.hasFinish);
+        Assert.All(game.allItem, d => Assert.False(d.enabled));
+        solved();
     }
 
     RotZhuGame pillars()
