@@ -19,6 +19,7 @@ public class TheEndAn : ActionItem
 	void Awake()
 	{
 		endImage.SetActive(false);
+		checkEnabled();
 	}
 	void OnMouseDown()
 	{

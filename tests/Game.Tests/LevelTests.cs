@@ -243,16 +243,24 @@ public class LevelTests
     public void TheLastEndingPlaysThenTheNextClickGoesToTheMenu()
     {
         TheEndAn end = null;
+        ClickTurnOnItems key = null;
         Level level = Level.load(7, l =>
         {
             end = l.item<TheEndAn>("Chest", l.start, new Vector3(0, 0, 5));
+            end.needCondition = 1;
+            key = l.item<ClickTurnOnItems>("Key", l.start, new Vector3(2, 0, 5), "0", false);
+            key.nextItems = new ActionItem[] { end };
             end.door = Level.node("Lid", null, new Vector3(0, 1, 5)).transform;
             end.door.localEulerAngles = new Vector3(-90, 0, 0);
             end.endCamera = Level.node("EndCamera", null, new Vector3(0, 0, -2)).transform;
             end.endImage = Level.node("TheEnd", null, Vector3.zero);
             end.allUI = Level.node("UI", null, Vector3.zero);
         });
+        // Before its condition the chest does nothing.
+        Level.tap(end, 4.2f);
         Assert.False(end.endImage.activeSelf);
+        Assert.True(PlayerPrefs.HasKey("level7"));
+        Level.tap(key);
         Level.tap(end, 4.2f);
         Assert.True(end.endImage.activeSelf);
         Assert.True(end.door.localRotation == Quaternion.identity);
