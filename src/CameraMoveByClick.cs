@@ -25,7 +25,7 @@ public class CameraMoveByClick : MonoBehaviour
     bool isDown;
     float downTime;
 
-    void Start()
+    void Awake()
     {
         curTransform = transform;
     }

@@ -312,7 +312,8 @@ public class LevelTests
         FinishItem finisher = null;
         PickUpItem coin = null;
         BaseMoveAnItem drawer = null;
-        Level level = Level.load(3, l =>
+        System.Action<Level> fill;
+        Level level = Level.load(3, fill = l =>
         {
             clicker = l.item<ClickTurnOnItems>("Switch", l.start, new Vector3(0, 0, 5));
             drawer = Level.node("Drawer", null, new Vector3(0, -1, 5)).AddComponent<BaseMoveAnItem>();
@@ -350,6 +351,11 @@ public class LevelTests
         Assert.Equal(Vector3.zero, stopper.transform.eulerAngles);
         Assert.True(coin.hasFinish);
         Assert.Equal("1|1|1|1|1|1|1", level.save());
+
+        // The restore replays the chain, camera move included, inside GameManager.Start, which
+        // runs before the start viewpoint's Start.
+        level = Level.load(3, fill);
+        Assert.True(coin.hasFinish);
         Assert.Empty(Host.errors);
     }
 
