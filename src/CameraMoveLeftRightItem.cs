@@ -25,10 +25,10 @@ public class CameraMoveLeftRightItem : CameraControlBase
         this.enabled = true;
         // Limits come from the camera's z at the first turnOn only. Max is z - toLeft and min is
         // z + toRight, e.g. z 2 with both 1 gives max 1, min 3, so Update clamps to max..min.
+        x = cameraTransform.position.z;
         if (isfirst)
         {
             isfirst = false;
-            x = cameraTransform.position.z;
             xMaxLimit = x - toLeft;
             xMinLimit = x + toRight;
             print("xMaxLimit:" + xMaxLimit + ":::xMinLimit:" + xMinLimit);

@@ -24,10 +24,10 @@ public class CameraMoveLeftRightItemByX : CameraControlBase
         this.enabled = true;
         // Limits come from the camera's x at the first turnOn only. Max is x - toLeft and min is
         // x + toRight, e.g. x 2 with both 1 gives max 1, min 3, so Update clamps to max..min.
+        x = cameraTransform.position.x;
         if (isfirst)
         {
             isfirst = false;
-            x = cameraTransform.position.x;
             xMaxLimit = x - toLeft;
             xMinLimit = x + toRight;
             print("xMaxLimit:" + xMaxLimit + ":::xMinLimit:" + xMinLimit);

@@ -32,11 +32,11 @@ public class CameraMoveUpdownItem : CameraControlBase
         cameraTransform.LookAt(transform);
         // Height limits come from the first turnOn only, e.g. height 1.5 with the defaults allows
         // 1.15..1.6.
+        y = cameraTransform.position.y;
         if (isfirst)
         {
             isfirst = false;
 
-            y = cameraTransform.position.y;
             yMaxLimit = y + toUp;
             yMinLimit = y - toDown;
         }
