@@ -19,11 +19,18 @@ class Level
     public readonly List<ActionItem> steps = new List<ActionItem>();
     public readonly Dictionary<string, GameObject> buttons = new Dictionary<string, GameObject>();
 
-    // Registers the scene, loads it with the items `fill` adds, and waits until input is open.
-    public static Level load(int number, Action<Level> fill)
+    // Registers the scene with the items `fill` adds, for the game to load.
+    public static Level register(int number, Action<Level> fill)
     {
         Level level = new Level { number = number };
         Host.Scene("Level0" + number, () => level.build(fill));
+        return level;
+    }
+
+    // Registers the scene, loads it, and waits until input is open.
+    public static Level load(int number, Action<Level> fill)
+    {
+        Level level = register(number, fill);
         Host.LoadScene("Level0" + number);
         Host.Frame();
         Host.RunUntil(() => !level.manager.allCanNotTouch, 120);

@@ -126,15 +126,40 @@ public class MenuTests
         Assert.Equal(1f, bar.value);
     }
 
+    // From the menu into level 1 as the player goes; true when GameUI's rate-us popup shows.
+    static bool startLevel(Level level)
+    {
+        Assert.True(Host.RunUntil(() => Host.activeScene == "MainUI_UGUI"));
+        Host.RunFor(0.5f);
+        Play.playLevel();
+        Assert.True(Host.RunUntil(() => Host.activeScene == "Level01"));
+        Host.Frame();
+        return level.ui.rateus.activeSelf;
+    }
+
     [Fact]
     public void RateUsOpensTheStoreOnce()
     {
-        Play.toMenu();
-        Play.tap("RateUs");
+        Level level = Level.register(1, l => { });
+        Host.LoadScene("Boot");
+        // GameUI asks on the second level start; once rated it never asks again.
+        Assert.False(startLevel(level));
+        level.tap("Menu");
+        Assert.True(startLevel(level));
+        level.tap("RateOk");
         Assert.Equal("market://details?id=com.pelvinix.egyptianmuseum", Assert.Single(Host.openedUrls));
         Assert.Equal(1, PlayerPrefs.GetInt("hasRate"));
-        Assert.False(Data.instance.canShowRate());
-        Assert.False(Data.instance.canShowRate());
+        for (int i = 0; i < 2; i++)
+        {
+            level.tap("Menu");
+            Assert.False(startLevel(level));
+        }
+        level.tap("Menu");
+        Host.RunUntil(() => Host.activeScene == "MainUI_UGUI");
+        Host.RunFor(0.5f);
+        Play.tap("RateUs");
+        Assert.Equal(2, Host.openedUrls.Count);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]
