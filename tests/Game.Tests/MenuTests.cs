@@ -129,34 +129,38 @@ public class MenuTests
     // From the menu into level 1 as the player goes; true when GameUI's rate-us popup shows.
     static bool startLevel(Level level)
     {
-        Assert.True(Host.RunUntil(() => Host.activeScene == "MainUI_UGUI"));
-        Host.RunFor(0.5f);
         Play.playLevel();
         Assert.True(Host.RunUntil(() => Host.activeScene == "Level01"));
         Host.Frame();
         return level.ui.rateus.activeSelf;
     }
 
+    // The level's menu button, then the menu settles.
+    static void backToMenu(Level level)
+    {
+        level.tap("Menu");
+        Assert.True(Host.RunUntil(() => Host.activeScene == "MainUI_UGUI"));
+        Host.RunFor(0.5f);
+    }
+
     [Fact]
     public void RateUsOpensTheStoreOnce()
     {
         Level level = Level.register(1, l => { });
-        Host.LoadScene("Boot");
+        Play.toMenu();
         // GameUI asks on the second level start; once rated it never asks again.
         Assert.False(startLevel(level));
-        level.tap("Menu");
+        backToMenu(level);
         Assert.True(startLevel(level));
         level.tap("RateOk");
         Assert.Equal("market://details?id=com.pelvinix.egyptianmuseum", Assert.Single(Host.openedUrls));
         Assert.Equal(1, PlayerPrefs.GetInt("hasRate"));
         for (int i = 0; i < 2; i++)
         {
-            level.tap("Menu");
+            backToMenu(level);
             Assert.False(startLevel(level));
         }
-        level.tap("Menu");
-        Host.RunUntil(() => Host.activeScene == "MainUI_UGUI");
-        Host.RunFor(0.5f);
+        backToMenu(level);
         Play.tap("RateUs");
         Assert.Equal(2, Host.openedUrls.Count);
         Assert.Empty(Host.errors);
