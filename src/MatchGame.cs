@@ -66,6 +66,7 @@ public class MatchGame : ActionItem
 			allItem[i].canDown = false;
 		}
 		playWinsnd();
+		GameManager.instance.setCanClick();
 		setFinish();
 	}
 	public override void showTip()

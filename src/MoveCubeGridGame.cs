@@ -79,7 +79,11 @@ public class MoveCubeGridGame : ActionItem
             }
         }
         GameManager.instance.setCanNotClick();
-        DelayCall.instance.Call(setFinish, 0.6f);
+        DelayCall.instance.Call(() =>
+        {
+            GameManager.instance.setCanClick();
+            setFinish();
+        }, 0.6f);
     }
 
     public override void doSaveFinish()

@@ -82,7 +82,11 @@ public class MovePlaneGame : ActionItem
         }
         seeBoxTop.enabled = true;
         GameManager.instance.setCanNotClick();
-        DelayCall.instance.Call(setFinish, 0.6f);
+        DelayCall.instance.Call(() =>
+        {
+            GameManager.instance.setCanClick();
+            setFinish();
+        }, 0.6f);
     }
 
     public override void doSaveFinish()

@@ -54,9 +54,13 @@ public class RotRingGame : ActionItem
         playSnd();
         hideBoxCollider();
         GameManager.instance.setCanNotClick();
-        // The delay gives the 1 s pass() tweens time to finish before the puzzle counts as
-        // finished.
-        DelayCall.instance.Call(setFinish, 1.2f);
+        // The delay gives the 1 s pass() tweens time to finish before input opens and the puzzle
+        // counts as finished.
+        DelayCall.instance.Call(() =>
+        {
+            GameManager.instance.setCanClick();
+            setFinish();
+        }, 1.2f);
     }
 
 

@@ -133,7 +133,7 @@ public class RotZhuGame : ActionItem
         if (allItem[3].isWin())
         {
             playWinsnd();
-            
+            GameManager.instance.setCanClick();
             setFinish();
         }
 
@@ -147,7 +147,7 @@ public class RotZhuGame : ActionItem
     void wait3()
     {
         playWinsnd();
-     
+        GameManager.instance.setCanClick();
         setFinish();
     }
 

@@ -45,8 +45,9 @@ public class UpAndDownGame : ActionItem
 
         hideBoxCollider();
         GameManager.instance.setCanNotClick();
-        // The delay lets the initIndex(3) animations play before the finish.
-        DelayCall.instance.Call(setFinish, 1.6f);
+        // The delay lets the initIndex(3) animations play before checkWin opens input and finishes,
+        // as a solve by hand does.
+        DelayCall.instance.Call(checkWin, 1.6f);
     }
 
     void checkWin()

@@ -567,9 +567,11 @@ public class DialPuzzleTests
         solved();
     }
 
+    // The hint opens input again, unless the game keeps it locked on a solve by hand too.
     [Fact]
     public void TheHintSolvesEachDialPuzzle()
     {
+        Type[] locked = { typeof(FuwenGame), typeof(RememberGame), typeof(ZhuanFuwenGame) };
         foreach (Func<ActionItem> build in new Func<ActionItem>[] { fuwenRot, rotPan, rotPanItem, ringsLvl1, star, pillars, () => pillarsLvl1(false), rings, tiles, keys, swaps, () => wheels(false), lion, gears })
         {
             PlayerPrefs.DeleteKey("level3");
@@ -580,6 +582,7 @@ public class DialPuzzleTests
             level.tap("Hint", 9);
             Assert.True(game.hasFinish, game.name);
             Assert.StartsWith("1", level.save());
+            Assert.True(locked.Contains(game.GetType()) == level.manager.allCanNotTouch, game.name);
         }
         Assert.Empty(Host.errors);
     }

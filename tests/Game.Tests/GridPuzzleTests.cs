@@ -557,10 +557,13 @@ public class GridPuzzleTests
         Assert.Equal(0, local(s, 1));
     }
 
-    // Each puzzle's hint (GameManager calls its showTip for one tip) solves it and saves the step.
+    // Each puzzle's hint (GameManager calls its showTip for one tip) solves it and saves the step,
+    // then opens input again, unless the game keeps it locked on a solve by hand too (the sequence
+    // after it opens it).
     [Fact]
     public void HintsSolveEachPuzzleForOneTip()
     {
+        Type[] locked = { typeof(FuWenGame), typeof(GroundGame), typeof(PushGame), typeof(UpDownZhuGame), typeof(PingHengGame) };
         foreach (Func<ActionItem> build in new Func<ActionItem>[] { corner, fuwen, ground, match, cube, plane, moveItem, push, qube, upAndDown, box, zhu, pingHeng })
         {
             Play.reset();
@@ -569,6 +572,8 @@ public class GridPuzzleTests
             Assert.True(g.hasFinish, g.GetType().Name);
             Assert.StartsWith("1", level.save());
             Assert.Equal(4, Data.instance.TipNum);
+            Host.RunFor(2);
+            Assert.True(locked.Contains(g.GetType()) == level.manager.allCanNotTouch, g.GetType().Name);
         }
         Assert.Empty(Host.errors);
     }
