@@ -480,28 +480,28 @@ public class EyeGame : ActionItem {
         isMyStep = true;
         int fristnum = 1;
         int secnum = 0;
+        // Read from a copy of the cells, as a piece's new cell may be its own or one not read yet.
+        Transform[] oldItem = (Transform[])allItemTransform.Clone();
+        System.Array.Clear(allItemTransform, 0, allNum);
 
         for (int i = 0; i < allNum; i++)
         {
-            if (allItemTransform[i] != null)
+            if (oldItem[i] != null)
             {
-                if (allItemTransform[i].tag.Equals(Tags.fangchuiItem))
+                if (oldItem[i].tag.Equals(Tags.fangchuiItem))
                 {
-                    // Writing to a lower index while scanning upward is safe, because targets
-                    // never pass i for items met in order.
-                    allItemTransform[fristnum] = allItemTransform[i];
+                    allItemTransform[fristnum] = oldItem[i];
                     allItemTransform[fristnum].parent = allPosTransform[fristnum];
                     allItemTransform[fristnum].DOLocalMove(Vector3.zero, 0.8f);
                     fristnum += 2;
                 }
                 else
                 {
-                    allItemTransform[secnum] = allItemTransform[i];
+                    allItemTransform[secnum] = oldItem[i];
                     allItemTransform[secnum].parent = allPosTransform[secnum];
                     allItemTransform[secnum].DOLocalMove(Vector3.zero, 0.8f);
                     secnum += 2;
                 }
-                allItemTransform[i] = null;
             }
         }
         for (int i = 0; i < backItem.Count; i++)

@@ -73,11 +73,12 @@ public class BoardGameTests
     }
 
     // J64: the table shows the board; the player throws the sticks and moves the frontmost piece
-    // it may; the computer wins first (the board is laid out again), then the player wins.
+    // it may, the one on cell 1 only when no other may; the computer wins first while that piece
+    // still stands on cell 1 (the board is laid out again), then the player wins.
     [Fact]
     public void RaceGameResetsOnTheComputersWinAndFinishesOnThePlayers()
     {
-        Level level = eyeBoard(6);
+        Level level = eyeBoard(80);
         Assert.False(sticks.gameObject.activeSelf || pieces[0].gameObject.activeSelf);
         Host.RunFor(2.2f);
         Assert.True(sticks.gameObject.activeSelf && pieces[9].gameObject.activeSelf);
@@ -93,11 +94,11 @@ public class BoardGameTests
             if (eye.canMove)
             {
                 int at = 29;
-                while (!cells[at].GetComponent<BoxCollider>().enabled)
+                while (at >= 0 && (at == 1 || !cells[at].GetComponent<BoxCollider>().enabled))
                 {
                     at--;
                 }
-                Level.tap(cells[at]);
+                Level.tap(cells[at < 0 ? 1 : at]);
             }
             else if (sticks.canClick)
             {
@@ -114,6 +115,7 @@ public class BoardGameTests
                     int cell = cells.IndexOf(pieces[i].parent);
                     Assert.True(cell < 10 && cell % 2 == i % 2 && pieces[i].gameObject.activeSelf, "piece " + i);
                     Assert.Equal(Vector3.zero, pieces[i].localPosition);
+                    Assert.Same(pieces[i], eye.allItemTransform[cell]);
                 }
                 Assert.Equal(10, new HashSet<Transform>(System.Array.ConvertAll(pieces, p => p.parent)).Count);
             }
