@@ -31,6 +31,7 @@ public class WuShiGame : ActionItem
     private int[] info7 = { 1, 2, -1, 0 };
     private int num = 8;
     private bool canDown;
+    private bool isWin;
     private WuShiItem item0,item1;
     public Transform temp;
     public float beamEndOffset = 0.1f;
@@ -164,6 +165,12 @@ public class WuShiGame : ActionItem
 
     private void gameWin()
     {
+        // The later rechecks of the same swap find the ring whole again; it wins once.
+        if (isWin)
+        {
+            return;
+        }
+        isWin = true;
         foreach (WuShiItem item in allItem)
         {
             item.canDown = false;

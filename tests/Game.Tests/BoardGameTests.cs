@@ -357,8 +357,9 @@ public class BoardGameTests
         Assert.Empty(Host.errors);
     }
 
-    // J68: the stones are swapped into their order; every beam lights, the light rises, the step
-    // is saved. A tap during a swap is ignored.
+    // J68: the stones are swapped into their order, the stone that belongs on a seat tapped first
+    // (the last swap, seats 5 and 6, lights the ring on a recheck of a lit stone); every beam
+    // lights, the light rises once, the step is saved. A tap during a swap is ignored.
     [Fact]
     public void StonesSwappedUntilEveryBeamLights()
     {
@@ -388,13 +389,15 @@ public class BoardGameTests
             game.allItem = (WuShiItem[])stones.Clone();
         });
         Material beams = game.beamLineRendererPrefab.GetComponent<LineRenderer>().sharedMaterial;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        Host.logWriter = log;
         bool tried = false;
         for (int p = 0; p < 8; p++)
         {
             if (game.allItem[p] != stones[p])
             {
-                Level.tap(game.allItem[p]);
                 Level.tap(stones[p]);
+                Level.tap(game.allItem[p]);
                 if (!tried)
                 {
                     tried = true;
@@ -418,6 +421,8 @@ public class BoardGameTests
         Host.RunFor(1.5f);
         Assert.Equal(new Vector3(0, 2, 6.5f), game.center.position);
         Assert.True(game.hasFinish);
+        Host.logWriter = null;
+        Assert.DoesNotContain("ResetFinish", log.ToString());
         Assert.Equal("1", level.save());
         Assert.Empty(Host.errors);
     }
