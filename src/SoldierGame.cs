@@ -144,6 +144,7 @@ public class SoldierGame : ActionItem
 	void hitNeedBack()
 	{
 		mainCamera.DOKill();
+		hitBox.transform.DOKill();
 		hitBox.canCheck = false;
 		// Return time scales with distance, e.g. step 3 takes 1.8 s; at step 0 it is instant.
 		mainCamera.DOMove(allCameraPos[0].position, curStep * 0.6f).OnComplete(backMoveOver);
@@ -151,7 +152,7 @@ public class SoldierGame : ActionItem
 
 	void backMoveOver()
 	{
-		// Puts the hit box back on the camera because the forward tween left it at the old target.
+		// Puts the hit box back on the camera; its forward tween was stopped where the hit came.
 		hitBox.transform.position = mainCamera.position;
 		curStep = 0;
 		allDoor[curStep].gameObject.SetActive(true);
