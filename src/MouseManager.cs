@@ -38,6 +38,12 @@ public class MouseManager : MonoBehaviour
         }
     }
 
+    void Awake()
+    {
+        // A desktop reads the mouse, a phone its touches.
+        isPc = !Application.isMobilePlatform;
+    }
+
     void Update()
     {
         if (isPc)

@@ -121,6 +121,8 @@ namespace UnityEngine
     {
         internal static readonly List<string> urls = new List<string>();
         public static void OpenURL(string url) { urls.Add(url); }
+        // The stand-in plays a phone: input comes as touches.
+        public static bool isMobilePlatform { get { return true; } }
     }
 
     public static class Debug
