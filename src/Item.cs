@@ -61,14 +61,15 @@ public class Item : MonoBehaviour {
     public void addTheSame(Vector3 pos, int _has)
     {
         
-        curhas = _has;
-        // A copy of the icon flies in so the icon already in the slot stays put. addTheSame
-        // destroys the copy.
-        tempImage = Instantiate(showImage,pos,Quaternion.identity,showImage.transform.parent);
-        tempImage.transform.DOLocalMove(Vector3.zero, moveTime).OnComplete(moveTheSameOver);
+        // A copy of the icon flies in so the icon already in the slot stays put. Each copy brings
+        // its own pieces when it lands, where addTheSame destroys it.
+        Image copy = Instantiate(showImage,pos,Quaternion.identity,showImage.transform.parent);
+        copy.transform.DOLocalMove(Vector3.zero, moveTime).OnComplete(() => moveTheSameOver(copy, _has));
     }
 
-    void moveTheSameOver(){
+    void moveTheSameOver(Image copy, int _has){
+        curhas = _has;
+        tempImage = copy;
         addTheSame();
     }
 

@@ -41,10 +41,11 @@ public class LevelTests
         });
     }
 
+    // The part is picked up while the key's icon still flies to its slot.
     void collectKey(Level level)
     {
         Level.tap(shelf, 1.3f);
-        Level.tap(key, 0.7f);
+        Level.tap(key, 0.1f);
         Level.tap(keyPart, 0.7f);
     }
 
