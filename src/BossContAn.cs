@@ -32,7 +32,7 @@ public class BossContAn : ActionItem
     
     void moveDown()
     {
-        // hide is destroyed, so moveDown can only run once. The save path never touches hide.
+        // hide is destroyed, so moveDown can only run once. The save path destroys it too.
         Destroy(hide);
         show.SetActive(true);
         game1.gameObject.SetActive(false);
@@ -48,6 +48,7 @@ public class BossContAn : ActionItem
 
     public override void doSaveFinish()
     {
+        Destroy(hide);
         game1.gameObject.SetActive(false);
         seeGame1.enabled = false;
         // Restores only the final visible state; the transform position is not restored.
