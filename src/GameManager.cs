@@ -451,7 +451,7 @@ public class GameManager : MonoBehaviour
     void showTipForCurStepEndMove()
     {
         curGoto.saveInfo(false);
-        curStepItem.showTip();
+        curActionItem.showTip();
         allCanNotTouch = false;
     }
 

@@ -151,6 +151,20 @@ public class LevelTests
         level.tap("Hint");
         Assert.Equal(0, Data.instance.TipNum);
         Assert.False(level.ui.shooping.activeSelf);
+
+        // The view's first item is not the current step: the camera turns to its tip view and the
+        // marker shows on it.
+        Play.reset();
+        ActionItem lamp = null;
+        level = Level.load(1, l =>
+        {
+            lamp = l.item<ActionItem>("Lamp", l.start, new Vector3(2, 0, 5), "0", false);
+            lamp.tipCamera = Level.node("LampView", null, new Vector3(1, 0, 0)).transform;
+            l.item<ActionItem>("Step", null, new Vector3(-2, 0, 5));
+        });
+        level.tap("Hint", 1);
+        Assert.Equal(lamp.tipCamera.position, Camera.main.transform.position);
+        Assert.Equal(level.inventory.worldPosToScreen(lamp.transform.position), level.marker().transform.position);
     }
 
     Level puzzle(bool gameType)
