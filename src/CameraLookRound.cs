@@ -113,15 +113,16 @@ public class CameraLookRound : CameraControlBase
     }
 
     /// <summary>
-    /// Folds the angle back by one turn only when it is past ±360, then clamps it to [min, max].
+    /// Folds the angle by one turn when it is more than half a turn from the middle of [min, max]
+    /// (limits may pass 360), then clamps it to [min, max].
     /// </summary>
     private static float ClampAngle(float angle, float min, float max)
     {
-        if (angle < -360)
+        if (angle < (min + max) / 2 - 180)
         {
             angle += 360;
         }
-        if (angle > 360)
+        if (angle > (min + max) / 2 + 180)
         {
             angle -= 360;
         }

@@ -107,10 +107,11 @@ public class MainCamera : CameraControlBase
 
     private static float ClampAngle(float angle, float min, float max)
     {
-        // Wraps only past ±360, then clamps. eulerAngles give 0–360, so a range crossing zero
-        // yields a negative min, e.g. yaw 10 with leftRot 20 gives -10.
-        if (angle < -360F) angle += 360F;
-        if (angle > 360F) angle -= 360F;
+        // Wraps by one turn when more than half a turn from the middle of the range, then clamps.
+        // eulerAngles give 0–360, so a range crossing zero yields a negative min, e.g. yaw 10 with
+        // leftRot 20 gives -10, and one crossing 360 a max past 360.
+        if (angle < (min + max) / 2 - 180F) angle += 360F;
+        if (angle > (min + max) / 2 + 180F) angle -= 360F;
         return Mathf.Clamp(angle, min, max);
     }
 }

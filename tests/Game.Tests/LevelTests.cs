@@ -125,6 +125,17 @@ public class LevelTests
         Assert.Equal(0, Camera.main.transform.eulerAngles.y, 3);
         Host.Drag(new Vector2(100, 500), new Vector2(1200, 500), 40);
         Assert.Equal(30, Camera.main.transform.eulerAngles.y, 3);
+
+        // Turned to yaw 350, the right limit lies past 360.
+        Play.reset();
+        Level.load(1, l =>
+        {
+            l.start.cameraPos.eulerAngles = new Vector3(0, 350, 0);
+            look = l.start.gameObject.AddComponent<CameraLookRound>();
+            look.leftRot = look.rightRot = 30;
+        });
+        Host.Drag(new Vector2(100, 500), new Vector2(1200, 500), 40);
+        Assert.InRange(Camera.main.transform.eulerAngles.y, 19, 21);
     }
 
     [Fact]
