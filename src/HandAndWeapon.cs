@@ -23,8 +23,8 @@ public class HandAndWeapon : MonoBehaviour
 	}
 	public void pass()
 	{
-		// Snaps to the raised pose. A tween still running ends in Step1, which sees needStop and
-		// stops the loop.
+		// Kills a running swing and snaps to the raised pose.
+		transform.DOKill();
 		transform.localEulerAngles = new Vector3(-45f, 180, 0);
 		needStop = true;
 		this.enabled = false;

@@ -23,6 +23,7 @@ public class HandAndWeapon0 : MonoBehaviour
 	}
 	public void pass()
 	{
+		transform.DOKill();
 		transform.localEulerAngles = new Vector3(-45f, 0, 0);
 		needStop = true;
 		this.enabled = false;

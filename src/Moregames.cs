@@ -91,7 +91,7 @@ public class Moregames : MonoBehaviour {
             if (tempArray.Length >= 3)
             {
                 int mid = tempArray.Length / 2;
-                for (int j = 0; j < 6; j++)
+                for (int j = 0; j < 6 && j < mid; j++)
                 {
                     AsyncImageDownload.Instance.SetAsyncImage(tempArray[j], allBtn[j].GetComponent<Image>());
                     allBtn[j].AddComponent<GotoUrl>();

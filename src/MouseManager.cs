@@ -67,7 +67,7 @@ public class MouseManager : MonoBehaviour
                     mousex = Input.GetAxis("Mouse X");
                     mousey = Input.GetAxis("Mouse Y");
                 }
-                else if (Input.touches[0].phase == TouchPhase.Ended && Input.touches[0].phase != TouchPhase.Canceled)
+                else if (Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled)
                 {
                     mousex = 0;
                     mousey = 0;

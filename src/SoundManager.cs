@@ -140,9 +140,10 @@ public class SoundManager : MonoBehaviour
         {
             if (_soundDictionary.ContainsKey(audioEffectName))
             {
-                audioSourceEffect.clip = _soundDictionary[audioEffectName];
-                // This overload only starts playback when the source is idle.
+                // This overload only starts playback when the source is idle; the clip is swapped
+                // only then, as swapping it stops a running effect.
                 if(!audioSourceEffect.isPlaying){
+                    audioSourceEffect.clip = _soundDictionary[audioEffectName];
                     audioSourceEffect.Play();
                 }
             }
