@@ -120,10 +120,10 @@ public class DragPhone : ActionItem {
         if (isDrag) {
             if (startx != Input.mousePosition.x || starty != Input.mousePosition.y) {
                 float tdeg = Mathf.Atan2(Input.mousePosition.y - screenCenterPos.y, Input.mousePosition.x - screenCenterPos.x) * Mathf.Rad2Deg;
-                // When both angles have the same sign this is a plain difference; otherwise the
-                // pointer has crossed the ±180 line and the step is taken the long way round as
-                // clockwise.
-                if (tdeg * deg > 0) {
+                // When both angles have the same sign, or the pointer crossed the 0 line, this is a
+                // plain difference; otherwise the pointer has crossed the ±180 line and the step is
+                // taken the long way round as clockwise.
+                if (tdeg * deg > 0 || Mathf.Abs(tdeg) + Mathf.Abs(deg) < 180) {
                     off = deg - tdeg;
                 } else {
                     off = -360 + Mathf.Abs(tdeg) + Mathf.Abs(deg);

@@ -428,10 +428,11 @@ public class DragItemTests
             phone.centerPos = phone.transform;
             phone.seePhoneInner = Level.node("Inner", null, Vector3.zero);
             phone.hitObj = Level.node("Holes", phone.transform, phone.transform.position);
-            // Each hole sits its hint turn before the finger stop at 300 degrees; hole 1 just before it.
+            // Each hole sits its hint turn before the finger stop at 30 degrees, so the turns of 9,
+            // 7, 5 and 2 cross the dial's zero line (2 its 180 line too); hole 1 just before it.
             foreach (KeyValuePair<int, float> hole in holes)
             {
-                float a = (300 - hole.Value) * Mathf.Deg2Rad;
+                float a = (30 - hole.Value) * Mathf.Deg2Rad;
                 GameObject go = Level.node(hole.Key < 0 ? "Stop" : "num" + hole.Key, hole.Key < 0 ? null : phone.hitObj.transform,
                     phone.transform.TransformPoint(new Vector3(Mathf.Cos(a), Mathf.Sin(a), -0.1f)));
                 go.transform.localScale = Vector3.one * 0.1f;
