@@ -37,9 +37,8 @@ public class FreeRotate : ActionItem {
 
 				if (Input.GetMouseButtonUp (0)&&!hasFinish) {
 
-					// localEulerAngles.y is in 0–360, so the check measures turn from zero in one
-					// direction only.
-					if (Mathf.Abs (transform.localEulerAngles.y) > moveDis) {
+					// localEulerAngles.y is in 0–360; DeltaAngle measures the turn from zero either way.
+					if (Mathf.Abs (Mathf.DeltaAngle (0, transform.localEulerAngles.y)) > moveDis) {
 
 						setFinish ();
 					}

@@ -326,6 +326,10 @@ public class DragItemTests
         drag(new Vector2(1000, 200), new Vector2(-500, 0), 10);
         Assert.InRange(globe.transform.localEulerAngles.y, 5, 15);
         Assert.Equal("0|0", level.save());
+        // Turned back past zero, to about -10: not far enough.
+        drag(new Vector2(100, 200), new Vector2(1000, 0), 20);
+        Assert.InRange(globe.transform.localEulerAngles.y, 345, 355);
+        Assert.Equal("0|0", level.save());
         drag(new Vector2(1000, 200), new Vector2(-2000, 0), 20);
         Assert.InRange(globe.transform.localEulerAngles.y, 20, 50);
         Assert.Equal("1|0", level.save());
