@@ -42,7 +42,8 @@ public class RoundItemX : ActionItem
                 {
                     screenCenterPos = Camera.main.WorldToScreenPoint(transform.position);
                     isDrag = true;
-                    curValue = transform.localEulerAngles.x;
+                    // Past 90 degrees x reads back as 180 - x with y and z turned half round.
+                    curValue = Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, selfRy)) > 90 ? 180 - transform.localEulerAngles.x : transform.localEulerAngles.x;
                     startx = Input.mousePosition.x;
                     starty = Input.mousePosition.y;
                     // Pointer angle around the dial centre, in the range -180 to 180.

@@ -295,7 +295,11 @@ public class DragItemTests
             knob = l.item<RoundItemY>("Knob", l.start, new Vector3(1.5f, 0, 5));
             knob.needAutoDestroy = true;
         });
-        crank(wheel, 40, 0, 360);
+        // Turned past 90 degrees about x, let go and taken again, the wheel goes on from where it
+        // stands.
+        crank(wheel, 40, 0, 120);
+        crank(wheel, 40, 0, 240);
+        Assert.True(wheel.transform.up == Vector3.up && wheel.transform.forward == Vector3.forward, wheel.transform.localEulerAngles.ToString());
         // Clockwise round the knob's left side in 30 degree steps: 300 degrees, then 70 more.
         crank(knob, 40, 5, -300, 30);
         Assert.Equal("0|0", level.save());
