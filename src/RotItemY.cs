@@ -44,8 +44,8 @@ public class RotItemY : MoveItem
     public override void changeValue(float v)
     {
         // v is a fraction of the travel from a linked drag item, scaled here by this item's own
-        // signed travel around x.
-        transform.Rotate(v * totalDis, 0f, 0f);
+        // signed travel around y.
+        transform.Rotate(0f, v * totalDis, 0f);
     }
 
     public override void doSaveFinish()

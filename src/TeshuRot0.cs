@@ -31,6 +31,6 @@ public class TeshuRot0 : MoveItem
     }
     public override void changeValue(float v)
     {
-        transform.Rotate(v * totalDis, 0, 0);
+        transform.Rotate(0, v * totalDis, 0);
     }
 }

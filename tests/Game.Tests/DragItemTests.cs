@@ -68,12 +68,23 @@ public class DragItemTests
     public void DragsAlongOneAxisClampAndFinishAtTheEnd()
     {
         MoveItemX drawer = null;
+        MoveItemY lift = null;
+        MoveItem lever = null, wheel = null;
         Level level = Level.load(1, l =>
         {
             drawer = l.item<MoveItemX>("Drawer", l.start, new Vector3(0, 0, 5));
             drawer.turnOnNow = true;
             drawer.endValue = 1;
             drawer.moveSpd = 30;
+            lift = l.item<MoveItemY>("Lift", l.start, new Vector3(3, 0, 5), "0", false);
+            lift.turnOnNow = true;
+            lift.endValue = 1;
+            lift.moveSpd = 30;
+            // Linked items turn about y with the drawer and the lift, through their own travel.
+            drawer.connItem = lever = l.item<RotItemY>("Lever", null, new Vector3(-3, 3, 8), "0", false);
+            lift.connItem = wheel = l.item<TeshuRot0>("Wheel", null, new Vector3(3, 3, 8), "0", false);
+            lever.endValue = wheel.endValue = 30;
+            wheel.turnOnNow = true;
         });
         drag(Level.screen(drawer), new Vector2(-100, 0), 10);
         Assert.Equal(0, drawer.transform.position.x);
@@ -84,6 +95,10 @@ public class DragItemTests
         Assert.Equal(1, drawer.transform.position.x);
         Assert.Equal("1", level.save());
         Assert.False(drawer.GetComponent<Collider>().enabled);
+        pose(new Vector3(0, 30, 0), lever);
+        drag(Level.screen(lift), new Vector2(0, 100), 10);
+        Assert.Equal(1, lift.transform.position.y);
+        pose(new Vector3(0, 30, 0), wheel);
         Assert.Empty(Host.errors);
     }
 
