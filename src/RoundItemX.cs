@@ -42,8 +42,12 @@ public class RoundItemX : ActionItem
                 {
                     screenCenterPos = Camera.main.WorldToScreenPoint(transform.position);
                     isDrag = true;
-                    // Past 90 degrees x reads back as 180 - x with y and z turned half round.
-                    curValue = Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, selfRy)) > 90 ? 180 - transform.localEulerAngles.x : transform.localEulerAngles.x;
+                    curValue = transform.localEulerAngles.x;
+                    // Past 90 degrees, x reads back as 180 - x with y and z turned half round.
+                    if (Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, selfRy)) > 90)
+                    {
+                        curValue = 180 - curValue;
+                    }
                     startx = Input.mousePosition.x;
                     starty = Input.mousePosition.y;
                     // Pointer angle around the dial centre, in the range -180 to 180.
