@@ -15,12 +15,12 @@ public class ActionItemData : MonoBehaviour
     int allItemNum;
     string saveInfo;
     //初始化游戏，包括保存数据
-    public void init(bool neeCheck)
+    public void init(bool needCheck)
     {
         saveInfo = Data.instance.saveInfo + level;
         allItemNum = allStep.Length;
         saveData = Data.instance.GetIntArray(saveInfo);
-        if (saveData != null && neeCheck)
+        if (saveData != null && needCheck)
         {
             print(allItemNum+"::::"+saveData.Length);
             //有保存数据

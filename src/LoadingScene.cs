@@ -38,10 +38,10 @@ public class LoadingScene : MonoBehaviour
     {
         // Cleared so a later ad does not restart loading on this object.
         MyAd.Instance().gettipBack = null;
-        StartCoroutine(StartLoading_4());
+        StartCoroutine(StartLoading());
     }
 
-    IEnumerator StartLoading_4()
+    IEnumerator StartLoading()
     {
         int displayProgress = 0;
         int toProgress = 0;

@@ -59,7 +59,7 @@ public class MainMenuScene : MonoBehaviour {
         SoundManager.instance.playUIClickSnd();
 
     }
-    private void shwoAdInfo(string txt){
+    private void showAdInfo(string txt){
         
     }
 

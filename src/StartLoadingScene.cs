@@ -23,10 +23,10 @@ public class StartLoadingScene : MonoBehaviour {
 
     void startLoad()
     {
-        StartCoroutine(StartLoading_4());
+        StartCoroutine(StartLoading());
     }
 
-    IEnumerator StartLoading_4()
+    IEnumerator StartLoading()
     {
         int displayProgress = 0;
         int toProgress = 0;

@@ -28,21 +28,21 @@ public class TextGradient : BaseMeshEffect
         }
         // Vertices are copied out first because the bounds need every vertex before any colour can
         // be set.
-        List<UIVertex> vertexs = new List<UIVertex>();
+        List<UIVertex> vertices = new List<UIVertex>();
         for (int i = 0; i < count; i++)
         {
             UIVertex vertex = new UIVertex();
             vh.PopulateUIVertex(ref vertex, i);
-            vertexs.Add(vertex);
+            vertices.Add(vertex);
         }
 
         // Seeding both bounds from vertex 0 lets the else-if skip the min test whenever a new max
         // is found.
-        float maxY = vertexs[0].position.y;
-        float minY = vertexs[0].position.y;
+        float maxY = vertices[0].position.y;
+        float minY = vertices[0].position.y;
         for (int i = 1; i < count; i++)
         {
-            float y = vertexs[i].position.y;
+            float y = vertices[i].position.y;
             if (y > maxY)
             {
                 maxY = y;
@@ -56,7 +56,7 @@ public class TextGradient : BaseMeshEffect
         float height = maxY - minY;
         for (int i = 0; i < count; i++)
         {
-            UIVertex vertex = vertexs[i];
+            UIVertex vertex = vertices[i];
             // A vertex halfway between minY and maxY gets t = 0.5, a colour midway between the
             // two.
             Color32 color = Color32.Lerp(bottomColor, topColor, (vertex.position.y - minY) / height);
