@@ -99,7 +99,7 @@ public class CameraMoveByClick : MonoBehaviour
         // skipped: curTransform stays this object's transform and no control is looked up.
         if (isFirstIn)
         {
-            curTransform = (Transform)UnityEngine.Object.Instantiate(cameraPos, cameraPos.position, cameraPos.rotation);
+            curTransform = UnityEngine.Object.Instantiate(cameraPos, cameraPos.position, cameraPos.rotation);
             isFirstIn = false;
             control = transform.GetComponent<CameraControlBase>();
             if (control != null)

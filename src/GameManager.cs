@@ -673,14 +673,14 @@ public class GameManager : MonoBehaviour
     {
         allCanNotTouch = true;
         gameCamera.transform.DOMove(cameraPos.position, time).OnComplete(setCurGotoOver);
-        gameCamera.transform.transform.DORotate(cameraPos.rotation.eulerAngles, time);
+        gameCamera.transform.DORotate(cameraPos.rotation.eulerAngles, time);
     }
 
     //不开关本Goto和下一个Goto
     void justMoveCamera(Transform cameraPos, float time = 1.5f)
     {
         gameCamera.transform.DOMove(cameraPos.position, time).OnComplete(moveCameraOver);
-        gameCamera.transform.transform.DORotate(cameraPos.rotation.eulerAngles, time);
+        gameCamera.transform.DORotate(cameraPos.rotation.eulerAngles, time);
     }
 
     void setCurGotoOver()
@@ -785,8 +785,7 @@ public class GameManager : MonoBehaviour
     //点击传送门
     public void addClickGoto(CameraMoveByClick gotoBtn, bool isAuto = false, float time = 1.25f)
     {
-        int id = -1;
-        id = curGoto.nextRoad.IndexOf(gotoBtn);
+        int id = curGoto.nextRoad.IndexOf(gotoBtn);
 
         //点到自己指得路上
         if (gotoBtn == curGoto)

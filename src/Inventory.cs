@@ -250,7 +250,7 @@ public class Inventory : MonoBehaviour {
                 allItem[i - 1] = allItem[i];
             }
             if(needUse.popShow!=null){
-                Destroy(needUse.popShow.gameObject);
+                Destroy(needUse.popShow);
             }
             needUse.clear();
             if(selectItem==needUse){

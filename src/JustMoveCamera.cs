@@ -13,7 +13,7 @@ public class JustMoveCamera : ActionItem
     {
         GameManager.instance.updateCameraPos(newCameraPos, 1f);
         // The 1.1 second delay is slightly longer than the 1 second camera move.
-        DelayCall.instance.Call(new DelayCall.MyDelegate(setFinish), 1.1f);
+        DelayCall.instance.Call(setFinish, 1.1f);
     }
 
     public override void doSaveFinish()

@@ -71,16 +71,16 @@ public class LevelItem : MonoBehaviour {
 
     public void hideBtn()
     {
-        playBtn.gameObject.SetActive(false);
-        replayBtn.gameObject.SetActive(false);
+        playBtn.SetActive(false);
+        replayBtn.SetActive(false);
 
     }
     public void showBtn()
     {
         if (canplay)
         {
-            playBtn.gameObject.SetActive(true);
-            replayBtn.gameObject.SetActive(true);
+            playBtn.SetActive(true);
+            replayBtn.SetActive(true);
         }
     }
 

@@ -35,8 +35,8 @@ public class MainMenuScene : MonoBehaviour {
         uiWidth = Screen.width;
         // Off-screen x is screen width plus 300: a 1080-wide screen gives 1380.
         outPos = uiWidth+300;
-        levelscene.transform.localPosition = new Vector3(outPos,0,0);
-        shopping.transform.localPosition = new Vector3(outPos, 0, 0);
+        levelscene.localPosition = new Vector3(outPos,0,0);
+        shopping.localPosition = new Vector3(outPos, 0, 0);
         // The static flag keeps the auto popup to once per app run, even when the menu scene is
         // reloaded.
         if(!hasAutoShowMoreGame&&Data.instance.canAutoShowMoreGame&&Moregames.Instance.hasInfo){

@@ -92,7 +92,7 @@ public class SelectLevelScene :MonoBehaviour{
 
         for (int i = 0; i < size; i++)
         {
-            GameObject gameObject = (GameObject)Instantiate(prefab);
+            GameObject gameObject = Instantiate(prefab);
             gameObject.transform.parent = transform;
             EventTriggerListener.Get(gameObject).onDown = OnItemDown;
             gameObject.transform.localPosition = new Vector3(i * dis, 0, 0);
