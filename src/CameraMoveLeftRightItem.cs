@@ -23,15 +23,15 @@ public class CameraMoveLeftRightItem : CameraControlBase
     public override void turnOn(bool isBack = true)
     {
         this.enabled = true;
-        // Limits come from the camera's z at the first turnOn only. Max is z - toLeft and min is
-        // z + toRight, e.g. z 2 with both 1 gives max 1, min 3, so Update clamps to max..min.
+        // Limits come from the camera's z at the first turnOn only: z - toLeft to z + toRight,
+        // e.g. z 2 with both 1 gives 1..3.
         x = cameraTransform.position.z;
         if (isfirst)
         {
             isfirst = false;
-            xMaxLimit = x - toLeft;
-            xMinLimit = x + toRight;
-            print("xMaxLimit:" + xMaxLimit + ":::xMinLimit:" + xMinLimit);
+            xMinLimit = x - toLeft;
+            xMaxLimit = x + toRight;
+            print("xMinLimit:" + xMinLimit + ":::xMaxLimit:" + xMaxLimit);
         }
     }
 
@@ -55,7 +55,7 @@ public class CameraMoveLeftRightItem : CameraControlBase
         {
             x -= MouseManager.instance.mousex * speed;
 
-            x = Mathf.Clamp(x, xMaxLimit, xMinLimit);
+            x = Mathf.Clamp(x, xMinLimit, xMaxLimit);
 
             Vector3 temp = cameraTransform.position;
             temp.z = x;

@@ -22,15 +22,15 @@ public class CameraMoveLeftRightItemByX : CameraControlBase
     public override void turnOn(bool isBack = true)
     {
         this.enabled = true;
-        // Limits come from the camera's x at the first turnOn only. Max is x - toLeft and min is
-        // x + toRight, e.g. x 2 with both 1 gives max 1, min 3, so Update clamps to max..min.
+        // Limits come from the camera's x at the first turnOn only: x - toLeft to x + toRight,
+        // e.g. x 2 with both 1 gives 1..3.
         x = cameraTransform.position.x;
         if (isfirst)
         {
             isfirst = false;
-            xMaxLimit = x - toLeft;
-            xMinLimit = x + toRight;
-            print("xMaxLimit:" + xMaxLimit + ":::xMinLimit:" + xMinLimit);
+            xMinLimit = x - toLeft;
+            xMaxLimit = x + toRight;
+            print("xMinLimit:" + xMinLimit + ":::xMaxLimit:" + xMaxLimit);
         }
     }
 
@@ -54,7 +54,7 @@ public class CameraMoveLeftRightItemByX : CameraControlBase
         {
             x -= MouseManager.instance.mousex * speed;
 
-            x = Mathf.Clamp(x, xMaxLimit, xMinLimit);
+            x = Mathf.Clamp(x, xMinLimit, xMaxLimit);
 
             Vector3 temp = cameraTransform.position;
             temp.x = x;

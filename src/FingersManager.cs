@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class FingersManager : MonoBehaviour
 {
-    private float distance;
+    private float pinchInFrames;
     private Vector2 oldPosition1 = new Vector2(0f, 0f);
     private Vector2 oldPosition2 = new Vector2(0f, 0f);
     bool needCheck = true;
@@ -24,7 +24,7 @@ public class FingersManager : MonoBehaviour
             if(needCheck)
             {
                 needCheck = false;
-                distance = 0;
+                pinchInFrames = 0;
             }
             if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
             {
@@ -39,8 +39,8 @@ public class FingersManager : MonoBehaviour
                     // Counts frames where the fingers end no farther apart, equal spacing
                     // included. Back fires once, on the fifth such frame of a contact, since the
                     // count keeps rising past 5.
-                    distance++;
-                    if (distance == 5)
+                    pinchInFrames++;
+                    if (pinchInFrames == 5)
                     {
                         GameManager.instance.onBackClick();
                     }

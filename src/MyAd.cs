@@ -22,10 +22,10 @@ public class MyAd : MonoBehaviour
     {
         if (_instance == null)
         {
-            GameObject audio = new GameObject("MyAd");
-            _instance =audio.AddComponent<MyAd>();
+            GameObject go = new GameObject("MyAd");
+            _instance =go.AddComponent<MyAd>();
             print("DontDestroyOnLoad MyAd");
-            DontDestroyOnLoad( audio);
+            DontDestroyOnLoad( go);
             _instance.initAdmob();
         }
         return _instance;

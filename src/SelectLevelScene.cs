@@ -92,19 +92,19 @@ public class SelectLevelScene :MonoBehaviour{
 
         for (int i = 0; i < size; i++)
         {
-            GameObject gameObject = Instantiate(prefab);
-            gameObject.transform.parent = transform;
-            EventTriggerListener.Get(gameObject).onDown = OnItemDown;
-            gameObject.transform.localPosition = new Vector3(i * dis, 0, 0);
-            gameObject.transform.localScale = new Vector3(.9f,.9f,1);
-            gameObject.tag = Tags.LvlItem;
-            gameObject.GetComponent<LevelItem>().init(i+1,lvlSprite[i],showReplayWin);
-            roomItemArr.Add(gameObject);
+            GameObject roomItem = Instantiate(prefab);
+            roomItem.transform.parent = transform;
+            EventTriggerListener.Get(roomItem).onDown = OnItemDown;
+            roomItem.transform.localPosition = new Vector3(i * dis, 0, 0);
+            roomItem.transform.localScale = new Vector3(.9f,.9f,1);
+            roomItem.tag = Tags.LvlItem;
+            roomItem.GetComponent<LevelItem>().init(i+1,lvlSprite[i],showReplayWin);
+            roomItemArr.Add(roomItem);
         }
         //data--selectlevel--default level
         Vector3 pos = new Vector3(( 8 - Data.instance.curLvl) * dis,  0, 0);
         transform.localPosition = pos;
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < size; i++)
         {
             updatePos();
         }
@@ -173,44 +173,44 @@ public class SelectLevelScene :MonoBehaviour{
 
     void updatePos()
     {
-        GameObject gameObject;
+        GameObject roomItem;
         //先判断往左移动还是往右移动 将移动到开外的位置拿出来放在另一侧
         if (roomItemArr[0].transform.localPosition.x + transform.localPosition.x > -480)
         {
-            gameObject = roomItemArr[lastIndex];
+            roomItem = roomItemArr[lastIndex];
             roomItemArr.RemoveAt(lastIndex);
-            roomItemArr.Insert(0, gameObject);
-            updateByMove(gameObject, roomItemArr[1], -1);
+            roomItemArr.Insert(0, roomItem);
+            updateByMove(roomItem, roomItemArr[1], -1);
         }
         else if (roomItemArr[lastIndex].transform.localPosition.x + transform.localPosition.x < 480)
         {
-            gameObject = roomItemArr[0];
+            roomItem = roomItemArr[0];
             roomItemArr.RemoveAt(0);
-            roomItemArr.Add(gameObject);
-            updateByMove(gameObject, roomItemArr[size - 2], 1);
+            roomItemArr.Add(roomItem);
+            updateByMove(roomItem, roomItemArr[size - 2], 1);
         }
 
         for (int i = 0; i < size; i++)
         {
-            gameObject = roomItemArr[i];
-            float distance = Mathf.Abs((stageCenter - gameObject.transform.localPosition.x) - transform.localPosition.x);
+            roomItem = roomItemArr[i];
+            float distance = Mathf.Abs((stageCenter - roomItem.transform.localPosition.x) - transform.localPosition.x);
             if (distance < outPos)
             {
                 float scale = Mathf.Max(1.05f - distance * 0.001f, 0.5f);
-                gameObject.SetActive(true);
-                gameObject.transform.localScale = new Vector3(scale, scale, 1);
+                roomItem.SetActive(true);
+                roomItem.transform.localScale = new Vector3(scale, scale, 1);
                 if (distance < 50)
                 {
                     if (!isAuto && !isOnDrag )
                     {
-                        curItem = gameObject.GetComponent<LevelItem>();
+                        curItem = roomItem.GetComponent<LevelItem>();
                         curItem.showBtn();
                     }
                 }
             }
             else
             {
-                gameObject.SetActive(false);
+                roomItem.SetActive(false);
             }
         }
     }
