@@ -72,7 +72,7 @@ public class BaoheContr : ActionItem {
 
 	public override void doSaveFinish() {
 		// On a saved run this puts the item straight into its opened state, with no animation.
-		Inventory.instance.updateIetm(3, 4, newShow, true);
+		Inventory.instance.updateItem(3, 4, newShow, true);
 		this.setFinish(false, true);//复位
 	}
 }

@@ -133,7 +133,7 @@ public class Inventory : MonoBehaviour {
         }
     }
 
-    public void updateIetm(int oldId,int _id, Sprite newShowImage, bool noShow = false)
+    public void updateItem(int oldId,int _id, Sprite newShowImage, bool noShow = false)
     {
         for (int i = 0; i < num; i++)
         {
