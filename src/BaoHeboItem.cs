@@ -57,13 +57,13 @@ public class BaoheContr : ActionItem {
 			playSnd();
 			Inventory.instance.changeSelect(4, newShow, true);
 			turnOnObj.DOLocalMoveZ(0.0158f, 1);
-			Transform tt;
+			Transform part;
 			for (int i = 0; i < 8; i++) {
-				tt = all[i];
+				part = all[i];
 				// Places the eight parts 45 degrees apart on a circle of radius r, starting at
 				// -67.5 degrees; part 2 sits at 22.5 degrees, about (0.016, -0.040).
-				tt.DOLocalMoveX(Mathf.Sin((rot + i * 45) * Mathf.Deg2Rad) * r, 1);
-				tt.DOLocalMoveY(-Mathf.Cos((rot + i * 45) * Mathf.Deg2Rad) * r, 1);
+				part.DOLocalMoveX(Mathf.Sin((rot + i * 45) * Mathf.Deg2Rad) * r, 1);
+				part.DOLocalMoveY(-Mathf.Cos((rot + i * 45) * Mathf.Deg2Rad) * r, 1);
 			}
 			// Marks the step finished so that it is not played again on later clicks.
 			this.setFinish(false, true);//复位
@@ -72,7 +72,7 @@ public class BaoheContr : ActionItem {
 
 	public override void doSaveFinish() {
 		// On a saved run this puts the item straight into its opened state, with no animation.
-		Inventory.instance.updateItem(3, 4, newShow, true);
+		Inventory.instance.updateItem(toolId, 4, newShow, true);
 		this.setFinish(false, true);//复位
 	}
 }

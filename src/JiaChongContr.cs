@@ -63,7 +63,7 @@ public class JiaChongContr : ActionItem
     }
 
     public override void doSaveFinish(){ // 研究完成状态调用
-        Inventory.instance.updateItem (0, 1, newShow, true); // 工具nextid 进入显微镜工具交互 选中框更改为夹虫器
+        Inventory.instance.updateItem (toolId, 1, newShow, true); // 工具nextid 进入显微镜工具交互 选中框更改为夹虫器
         setSaveFinish (true);
     }
 }
