@@ -6,8 +6,8 @@ public class EndEyeGameAn : ActionItem
 
 	public Transform lion;
 	public Transform boss;
-	const float toX = -9.5f;
-	const float toX2 = 4.567f;
+	const float toZ = -9.5f;
+	const float toZ2 = 4.567f;
 
 	public override void turnOn()
 	{
@@ -22,13 +22,13 @@ public class EndEyeGameAn : ActionItem
 	{
 		SoundManager.instance.PlayAudioEffect("moveStoneFarAway");
 		// The lion moves away first, then the boss comes in, one after the other.
-		lion.DOLocalMoveZ(toX, 4f).OnComplete(step2);
+		lion.DOLocalMoveZ(toZ, 4f).OnComplete(step2);
 	}
 
 	void step2()
 	{
 		SoundManager.instance.PlayAudioEffect("moveStoneNear");
-		boss.DOLocalMoveZ(toX2, 5f).OnComplete(step4);
+		boss.DOLocalMoveZ(toZ2, 5f).OnComplete(step4);
 	}
 
 	void step4()
@@ -43,7 +43,7 @@ public class EndEyeGameAn : ActionItem
 	{
 		Destroy(lion.gameObject);
 		Vector3 tp = boss.localPosition;
-		tp.z = toX2;
+		tp.z = toZ2;
 		boss.localPosition = tp;
 		setSaveFinish(true);
 	}
