@@ -54,7 +54,7 @@ public class ReRotItem : MonoBehaviour
         {
             if (startx != Input.mousePosition.x || starty != Input.mousePosition.y)
             {
-                float myDeg = Mathf.Atan2((float)Input.mousePosition.y - screenCenterPos.y, (float)Input.mousePosition.x - screenCenterPos.x) * Mathf.Rad2Deg;
+                float myDeg = Mathf.Atan2(Input.mousePosition.y - screenCenterPos.y, Input.mousePosition.x - screenCenterPos.x) * Mathf.Rad2Deg;
                 off = myDeg - deg;
                 // Atan2 jumps between +180 and -180. When the sign flips and the step is larger
                 // than 200°, the jump is replaced by the wrapped value.
