@@ -35,7 +35,7 @@ public class BossContAn : ActionItem
         // hide is destroyed, so moveDown can only run once. The save path destroys it too.
         Destroy(hide);
         show.SetActive(true);
-        game1.gameObject.SetActive(false);
+        game1.SetActive(false);
         transform.DOMoveY(-17.367f, 2f).OnComplete(moveOver);
     }
 
@@ -49,7 +49,7 @@ public class BossContAn : ActionItem
     public override void doSaveFinish()
     {
         Destroy(hide);
-        game1.gameObject.SetActive(false);
+        game1.SetActive(false);
         seeGame1.enabled = false;
         // Restores only the final visible state; the transform position is not restored.
         seeGame2.enabled = true;
