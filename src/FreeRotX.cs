@@ -80,16 +80,16 @@ public class FreeRotX : ActionItem
         }
         if (roate)
         {
-            var num2 = MouseManager.instance.mousey * RoatedSpeed * Time.deltaTime * dir;
+            var off = MouseManager.instance.mousey * RoatedSpeed * Time.deltaTime * dir;
             if (roate)
             {
-                transform.Rotate(new Vector3(num2, 0f, 0f));
+                transform.Rotate(new Vector3(off, 0f, 0f));
                 // A sound plays each time the rounded step changes during the drag; this divides
                 // by snap, so it assumes snap is non-zero.
-                var num3 = Mathf.RoundToInt(transform.localEulerAngles.y / snap);
-                if (num3 != index)
+                var curIndex = Mathf.RoundToInt(transform.localEulerAngles.y / snap);
+                if (curIndex != index)
                 {
-                    index = num3;
+                    index = curIndex;
                     playSnd();
                 }
             }

@@ -70,10 +70,10 @@ public class FreeRotY : ActionItem
         }
         if (roate)
         {
-            var num2 = MouseManager.instance.mousex * RoatedSpeed * Time.deltaTime * dir;
+            var off = MouseManager.instance.mousex * RoatedSpeed * Time.deltaTime * dir;
             if (roate)
             {
-                gameObject.transform.Rotate(new Vector3(0f, num2, 0f));
+                gameObject.transform.Rotate(new Vector3(0f, off, 0f));
             }
         }
     }

@@ -86,12 +86,12 @@ public class FreeRotZ : ActionItem
 
         if (roate)
         {
-            var num2 = MouseManager.instance.mousex * RoatedSpeed * Time.deltaTime * dir;
-            transform.Rotate(new Vector3(0f, 0f, num2));
-            var num3 = Mathf.RoundToInt((transform.localEulerAngles.z - baseRot) / snap);
-            if (num3 != index)
+            var off = MouseManager.instance.mousex * RoatedSpeed * Time.deltaTime * dir;
+            transform.Rotate(new Vector3(0f, 0f, off));
+            var curIndex = Mathf.RoundToInt((transform.localEulerAngles.z - baseRot) / snap);
+            if (curIndex != index)
             {
-                index = num3;
+                index = curIndex;
                 playSnd();
             }
         }

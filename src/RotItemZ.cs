@@ -102,10 +102,10 @@ public class RotItemZ : ActionItem
                 deg = num;
                 transform.localRotation = Quaternion.Euler(selfRx, selfRy, curValue);
                 // A click sound plays every 30 degrees of z.
-                var num2 = Mathf.RoundToInt(transform.localEulerAngles.z / 30f);
-                if (index != num2)
+                var curIndex = Mathf.RoundToInt(transform.localEulerAngles.z / 30f);
+                if (index != curIndex)
                 {
-                    index = num2;
+                    index = curIndex;
                     playSnd(true);
                 }
 
