@@ -26,18 +26,18 @@ public class MoveItemX : MoveItem
     {
         if (enabled)
         {
-            var vector3 = transform.localPosition;
+            var pos = transform.localPosition;
             var num = Input.GetAxis("Mouse X") * moveSpd * Time.deltaTime * dir + curValue;
             curValue = Mathf.Clamp(num, minValue, maxValue);
             if (connItem != null)
             {
                 // The linked item gets the move as a fraction of the whole travel, for example a
                 // step of 0.5 over a travel of 2 sends 0.25.
-                connItem.changeValue((curValue - vector3.x) / dirLen);
+                connItem.changeValue((curValue - pos.x) / dirLen);
             }
 
-            vector3.x = curValue;
-            transform.localPosition = vector3;
+            pos.x = curValue;
+            transform.localPosition = pos;
             // Exact equality works because the clamp returns endValue itself at that bound.
             if (curValue == endValue)
             {

@@ -26,18 +26,18 @@ public class MoveItemY : MoveItem
     {
         if (enabled)
         {
-            var vector3 = transform.localPosition;
+            var pos = transform.localPosition;
             var num = Input.GetAxis("Mouse Y") * moveSpd * Time.deltaTime * dir + curValue;
             curValue = Mathf.Clamp(num, minValue, maxValue);
             if (connItem != null)
             {
                 // The linked item gets the move as a fraction of the travel; a zero travel would
                 // divide by zero.
-                connItem.changeValue((curValue - vector3.y) / dirLen);
+                connItem.changeValue((curValue - pos.y) / dirLen);
             }
 
-            vector3.y = curValue;
-            transform.localPosition = vector3;
+            pos.y = curValue;
+            transform.localPosition = pos;
             if (curValue == endValue)
             {
                 playWinsnd();
