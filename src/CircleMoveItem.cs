@@ -110,12 +110,12 @@ public class CircleMoveItem : ActionItem {
 				if (hitInfo.collider.gameObject == this.gameObject){
 
 
-					float n =  Mathf.Atan2 (hitInfo.point.z - centerPos.z, hitInfo.point.x - centerPos.x) * Mathf.Rad2Deg;
+					float newDeg =  Mathf.Atan2 (hitInfo.point.z - centerPos.z, hitInfo.point.x - centerPos.x) * Mathf.Rad2Deg;
 
-					curValue += (n - deg) * dir;
+					curValue += (newDeg - deg) * dir;
 
 					transform.localRotation = Quaternion.Euler(0f, 0f, curValue);
-					deg = n;
+					deg = newDeg;
 
 					tempInputPos = Input.mousePosition;
 
