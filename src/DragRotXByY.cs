@@ -41,10 +41,10 @@ public class DragRotXByY : ActionItem
                 return;
             }
 
-            var a = speed * MouseManager.instance.mousey * dir * Time.deltaTime;
+            var off = speed * MouseManager.instance.mousey * dir * Time.deltaTime;
             // The angle builds on the value copied at mouse down, not on a fresh read of the
             // transform each frame.
-            var num = localAngles.x + a;
+            var num = localAngles.x + off;
             num = Mathf.Clamp(num, minRot, maxRot);
             localAngles.x = num;
             if (Mathf.Abs(num - endRot) < 10f)
