@@ -13,21 +13,21 @@ public class DoubleClick : MonoBehaviour {
 
 	public string id = string.Empty;
 
-	DateTime t1;
-	DateTime t2;
+	DateTime lastClick;
+	DateTime thisClick;
 	private TimeSpan timeSpan;
 	void Start(){
 
 		timeSpan = new TimeSpan (0, 0, 0, 0, 500);
-		t1 = DateTime.Now;
+		lastClick = DateTime.Now;
 	}
 	void OnMouseDown(){
 
 		if (enabled) {
 
-			t2 = DateTime.Now;
+			thisClick = DateTime.Now;
 
-			if (t2 - t1 < timeSpan) {
+			if (thisClick - lastClick < timeSpan) {
 
 				enabled = false;
 				gameObject.GetComponent<BoxCollider> ().enabled = false;
@@ -37,7 +37,7 @@ public class DoubleClick : MonoBehaviour {
 			}
 				
 			// Each click becomes the reference for the next.
-			t1 = t2;
+			lastClick = thisClick;
 		}
 	}
 
