@@ -78,7 +78,7 @@ public class RememberGame : ActionItem
 	void moveNewKey()
 	{
 		print("moveNewKey");
-		allKey[rotItem.index].transform.DOLocalMoveY(downPos, 0.5f).OnComplete(downOver);
+		allKey[rotItem.index].DOLocalMoveY(downPos, 0.5f).OnComplete(downOver);
 		// The key is recorded before its tween ends, so the same key cannot be pressed twice.
 		allDownKey.Add(allKey[rotItem.index]);
 
@@ -91,7 +91,7 @@ public class RememberGame : ActionItem
 		GameManager.instance.setCanNotClick();
 		for (int i = 0; i < num; i++)
 		{
-			allKey[i].transform.DOLocalMoveY(downPos, 0.5f);
+			allKey[i].DOLocalMoveY(downPos, 0.5f);
 		}
 		// Runs 0.6 s later, just after the 0.5 s key tweens.
 		DelayCall.instance.Call(endGame, 0.6f);
@@ -102,9 +102,9 @@ public class RememberGame : ActionItem
 		rotItem.canDown = false;
 		for (int i = 0; i < num; i++)
 		{
-			Vector3 keyPos = allKey[i].transform.localPosition;
+			Vector3 keyPos = allKey[i].localPosition;
 			keyPos.y = downPos;
-			allKey[i].transform.localPosition = keyPos;
+			allKey[i].localPosition = keyPos;
 
 		}
 		setSaveFinish();
@@ -148,7 +148,7 @@ public class RememberGame : ActionItem
 			for (int i = 0; i < allDownKey.Count; i++)
 			{
 				// Each lifted key calls backOver, which re-enables the dial after the lift.
-				allDownKey[i].transform.DOLocalMoveY(upPos, 0.35f).OnComplete(backOver);
+				allDownKey[i].DOLocalMoveY(upPos, 0.35f).OnComplete(backOver);
 			}
 			allDownKey.Clear();
 		}

@@ -28,7 +28,7 @@ public class RingItem : MonoBehaviour
 
     private void Awake()
     {
-        centerPos = transform.transform.position;
+        centerPos = transform.position;
         meshC = this.GetComponent<MeshCollider>();
         // Start at a random snapped position, 0 to 11, so 12 * 30 covers a full turn.
         index = Random.Range(0, per);

@@ -57,7 +57,7 @@ public class RotPanGame : ActionItem
 		{
 			if (startx != Input.mousePosition.x || starty != Input.mousePosition.y)
 			{
-				float myDeg = Mathf.Atan2((float)Input.mousePosition.y - screenCenterPos.y, (float)Input.mousePosition.x - screenCenterPos.x) * Mathf.Rad2Deg;
+				float myDeg = Mathf.Atan2(Input.mousePosition.y - screenCenterPos.y, Input.mousePosition.x - screenCenterPos.x) * Mathf.Rad2Deg;
 				// dir reverses the turning sense; a jump across the ±180 seam is wrapped back by 360.
 				off = (myDeg - deg) * dir;
 				if (myDeg * deg < 0)

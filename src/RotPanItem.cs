@@ -32,7 +32,7 @@ public class RotPanItem : ActionItem
         // The starting step is 1 to 5 (the upper bound is exclusive), so the disc never begins
         // solved.
         index = Random.Range(1, 6);
-        tempV.y = index * 60;
+        tempV.y = index * snap;
         transform.localEulerAngles = tempV;
     }
 
