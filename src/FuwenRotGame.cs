@@ -20,7 +20,7 @@ public class FuwenRotGame : ActionItem
 
 	private int per = 8;
 	private int selfRx;
-	private int selfRy;
+	private int selfRz;
 
 	public int index;
 
@@ -57,13 +57,13 @@ public class FuwenRotGame : ActionItem
 		}
 		if (isDrag) {
 			if (startx != Input.mousePosition.x || starty != Input.mousePosition.y) {
-				float N = Mathf.Rad2Deg * Mathf.Atan2(Input.mousePosition.y - screenCenterPos.y, Input.mousePosition.x - screenCenterPos.x);
+				float curDeg = Mathf.Rad2Deg * Mathf.Atan2(Input.mousePosition.y - screenCenterPos.y, Input.mousePosition.x - screenCenterPos.x);
 				// Angle change since the last frame; dir flips the turning direction.
-				off = (N - deg) * dir;
+				off = (curDeg - deg) * dir;
 				// When the pointer crosses the ±180 seam, atan2 jumps by about 360; this brings
-				// the delta back to the small real motion, e.g. N=-179, deg=179 gives off=-358,
+				// the delta back to the small real motion, e.g. curDeg=-179, deg=179 gives off=-358,
 				// corrected to 2.
-				if (N * deg < 0) {
+				if (curDeg * deg < 0) {
 					if (off > 200) {
 						off -= 360;
 					} else if (off < -200) {
@@ -75,16 +75,16 @@ public class FuwenRotGame : ActionItem
 				starty = Input.mousePosition.y;
 
 				curValue += off;
-				deg = N;
-				transform.localRotation = Quaternion.Euler(selfRx, curValue, selfRy);
+				deg = curDeg;
+				transform.localRotation = Quaternion.Euler(selfRx, curValue, selfRz);
 
-				// localEulerAngles.y is 0..360, so new1 runs 0..8; a change of step plays the
+				// localEulerAngles.y is 0..360, so newIndex runs 0..8; a change of step plays the
 				// click sound.
-				int new1 = Mathf.RoundToInt(transform.localEulerAngles.y / snap);
+				int newIndex = Mathf.RoundToInt(transform.localEulerAngles.y / snap);
 
 
-				if (index != new1) {
-					index = new1;
+				if (index != newIndex) {
+					index = newIndex;
 					playSnd();
 				}
 
@@ -100,7 +100,7 @@ public class FuwenRotGame : ActionItem
 			if(index == 4) {
 				index = 0;
 			}
-			transform.DOLocalRotate(new Vector3(selfRx, index * snap, selfRy), 0.2f).OnComplete(zhuanRunOver);
+			transform.DOLocalRotate(new Vector3(selfRx, index * snap, selfRz), 0.2f).OnComplete(zhuanRunOver);
 
 		}
 
@@ -124,7 +124,7 @@ public class FuwenRotGame : ActionItem
 	}
 	void runBack()
 	{
-		transform.DOLocalRotate(new Vector3(selfRx, 0, selfRy), 0.2f).OnComplete(check);
+		transform.DOLocalRotate(new Vector3(selfRx, 0, selfRz), 0.2f).OnComplete(check);
 	}
 
 
