@@ -43,10 +43,10 @@ public class EyeItem : MonoBehaviour
 
 			if (!isFitY)
 			{
-				float zz = transform.localEulerAngles.x;
+				float angleX = transform.localEulerAngles.x;
 				// Snap window is 0 to 30 degrees; localEulerAngles is never negative, so the
 				// second test never holds.
-				if ((zz >= 0 && zz < 30) || (zz < -330))
+				if ((angleX >= 0 && angleX < 30) || (angleX < -330))
 				{
 					setFit();
 				}

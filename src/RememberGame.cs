@@ -21,7 +21,7 @@ public class RememberGame : ActionItem
 	{
 		rotItem.callBack = rotOver;
 		rotItem.enabled = true;
-		int change1;//中转
+		int swap;//中转
 		// Eight random pair swaps. Pairs with r == r2 are skipped, and the array always stays a
 		// permutation of 0-7.
 		for (int i = 0; i < num; i++) //随机交换八次
@@ -30,9 +30,9 @@ public class RememberGame : ActionItem
 			int r2 = UnityEngine.Random.Range(0, num);
 			if (r != r2)
 			{
-				change1 = passInt[r];
+				swap = passInt[r];
 				passInt[r] = passInt[r2];
-				passInt[r2] = change1;
+				passInt[r2] = swap;
 			}
 
 		}

@@ -79,9 +79,9 @@ public class RingItem : MonoBehaviour
                 RaycastHit hit;
                 if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 60))
                 {
-                    float v = Mathf.Atan2(hit.point.z - centerPos.z, hit.point.x - centerPos.x) * Mathf.Rad2Deg;
+                    float curDeg = Mathf.Atan2(hit.point.z - centerPos.z, hit.point.x - centerPos.x) * Mathf.Rad2Deg;
 
-                    float off = v - deg;
+                    float off = curDeg - deg;
 
                     // Subtracted because the local Z rotation runs opposite to the world XZ angle
                     // measured here.
@@ -107,7 +107,7 @@ public class RingItem : MonoBehaviour
                     transform.localRotation = Quaternion.Euler(0, 0, curValue);
 
 
-                    deg = v;
+                    deg = curDeg;
                     tempInputPos = Input.mousePosition;
                 }
 

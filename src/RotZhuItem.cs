@@ -97,13 +97,13 @@ public class RotZhuItem : MonoBehaviour
         {
             if (startx != Input.mousePosition.x || starty != Input.mousePosition.y)
             {
-                float v = Mathf.Rad2Deg * Mathf.Atan2((Input.mousePosition.y - screenCenterPos.y), (Input.mousePosition.x - screenCenterPos.x));
+                float curDeg = Mathf.Rad2Deg * Mathf.Atan2((Input.mousePosition.y - screenCenterPos.y), (Input.mousePosition.x - screenCenterPos.x));
 
-                off = (v - deg) * dir;
+                off = (curDeg - deg) * dir;
 
                 // When the angle crosses the ±180 line, the raw difference jumps by about 360;
                 // this puts it back to a short turn.
-                if (v*deg < 0)
+                if (curDeg*deg < 0)
                 {
                     if(off>200)
                     {
@@ -122,7 +122,7 @@ public class RotZhuItem : MonoBehaviour
 
                 curValue += off;
 
-                deg = v;
+                deg = curDeg;
                 transform.Rotate(v1);
 
 

@@ -75,11 +75,11 @@ public class ZhuanItem : MonoBehaviour {
 				return;
 			}
 			if (startx != Input.mousePosition.x || starty != Input.mousePosition.y) {
-				float n = Mathf.Atan2 (Input.mousePosition.y - screenCenterPos.y, Input.mousePosition.x - screenCenterPos.x) * Mathf.Rad2Deg;
+				float curDeg = Mathf.Atan2 (Input.mousePosition.y - screenCenterPos.y, Input.mousePosition.x - screenCenterPos.x) * Mathf.Rad2Deg;
 				// dir of -1 makes on-screen clockwise drags raise the local z angle.
-				off = (n - deg) * dir;
+				off = (curDeg - deg) * dir;
 				// fix inertia
-				if (n * deg < 0) {
+				if (curDeg * deg < 0) {
 					if (off > 200) {
 						off -= 360;
 					} else if (off < -200f) {
@@ -90,13 +90,13 @@ public class ZhuanItem : MonoBehaviour {
 				rotTrans.localRotation = Quaternion.Euler (0f, 0f, curValue);
 				startx = Input.mousePosition.x;
 				starty = Input.mousePosition.y;
-				deg = n;
+				deg = curDeg;
 
 				// Plays a tick each time the angle crosses a 30 degree step.
-				int index = Mathf.RoundToInt (transform.localEulerAngles.z / 30);
+				int tickIndex = Mathf.RoundToInt (transform.localEulerAngles.z / 30);
 
-				if (backIndex != index) {
-					backIndex = index;
+				if (backIndex != tickIndex) {
+					backIndex = tickIndex;
 					SoundManager.instance.PlayAudioEffect ("trick0", true);
 				}
 			}
