@@ -345,15 +345,15 @@ public class EyeGame : ActionItem {
         allCanDownObj.Clear();
         findAllIndex.Clear();
         canMove = false;
-        Transform fristItem = allItemTransform[index];
+        Transform firstItem = allItemTransform[index];
 
         int toIndex = index + curStep;
         Transform secItem = allItemTransform[toIndex];
         // The board arrays are updated right away, even though the tween only finishes after one
         // second.
-        fristItem.parent = allPosTransform[toIndex];
-        fristItem.DOLocalMove(Vector3.zero,1).OnComplete(this.moveOver);
-        allItemTransform[toIndex] = fristItem;
+        firstItem.parent = allPosTransform[toIndex];
+        firstItem.DOLocalMove(Vector3.zero,1).OnComplete(this.moveOver);
+        allItemTransform[toIndex] = firstItem;
         allItemTransform[index] = null;
         if (secItem != null)
         {
@@ -478,7 +478,7 @@ public class EyeGame : ActionItem {
     /// </summary>
     void resetAll(){
         isMyStep = true;
-        int fristnum = 1;
+        int firstnum = 1;
         int secnum = 0;
         // Read from a copy of the cells, as a piece's new cell may be its own or one not read yet.
         Transform[] oldItem = (Transform[])allItemTransform.Clone();
@@ -490,10 +490,10 @@ public class EyeGame : ActionItem {
             {
                 if (oldItem[i].tag.Equals(Tags.fangchuiItem))
                 {
-                    allItemTransform[fristnum] = oldItem[i];
-                    allItemTransform[fristnum].parent = allPosTransform[fristnum];
-                    allItemTransform[fristnum].DOLocalMove(Vector3.zero, 0.8f);
-                    fristnum += 2;
+                    allItemTransform[firstnum] = oldItem[i];
+                    allItemTransform[firstnum].parent = allPosTransform[firstnum];
+                    allItemTransform[firstnum].DOLocalMove(Vector3.zero, 0.8f);
+                    firstnum += 2;
                 }
                 else
                 {
@@ -508,11 +508,11 @@ public class EyeGame : ActionItem {
         {
             if (backItem[i].tag.Equals(Tags.fangchuiItem))
             {
-                allItemTransform[fristnum] = backItem[i];
-                allItemTransform[fristnum].parent = allPosTransform[fristnum];
-                allItemTransform[fristnum].DOLocalMove(Vector3.zero, 0.8f);
-                allItemTransform[fristnum].gameObject.SetActive(true);
-                fristnum += 2;
+                allItemTransform[firstnum] = backItem[i];
+                allItemTransform[firstnum].parent = allPosTransform[firstnum];
+                allItemTransform[firstnum].DOLocalMove(Vector3.zero, 0.8f);
+                allItemTransform[firstnum].gameObject.SetActive(true);
+                firstnum += 2;
             }
             else
             {

@@ -174,7 +174,7 @@ public class Lvl8QiziGame : ActionItem
 									QiziInfo tempInfo = curInfo.inWall;
 									if (curInfo.wallArr[1] == 0) {
 										needBack = true;
-										setMapDate(curIdy, curIdx, curInfo);
+										setMapData(curIdy, curIdx, curInfo);
 										curInfo = tempInfo;
 									} else {
 										break;
@@ -189,7 +189,7 @@ public class Lvl8QiziGame : ActionItem
 									QiziInfo tempInfo = curInfo.inWall;
 									if (curInfo.wallArr[3] == 0) {
 										needBack = true;
-										setMapDate(curIdy, curIdx, curInfo);
+										setMapData(curIdy, curIdx, curInfo);
 										curInfo = tempInfo;
 									} else {
 										break;
@@ -234,7 +234,7 @@ public class Lvl8QiziGame : ActionItem
 									QiziInfo tempInfo = curInfo.inWall;
 									if (curInfo.wallArr[2] == 0) {
 										needBack = true;
-										setMapDate(curIdy, curIdx, curInfo);
+										setMapData(curIdy, curIdx, curInfo);
 										curInfo = tempInfo;
 									} else {
 										break;
@@ -249,7 +249,7 @@ public class Lvl8QiziGame : ActionItem
 									QiziInfo tempInfo = curInfo.inWall;
 									if (curInfo.wallArr[0] == 0) {
 										needBack = true;
-										setMapDate(curIdy, curIdx, curInfo);
+										setMapData(curIdy, curIdx, curInfo);
 										curInfo = tempInfo;
 									} else {
 										break;
@@ -286,7 +286,7 @@ public class Lvl8QiziGame : ActionItem
 		}
 	}
 	//将目前选中的移到目标位置
-	private void setMapDate(int iy, int ix, QiziInfo newInfo)
+	private void setMapData(int iy, int ix, QiziInfo newInfo)
 	{
 		QiziInfo old = mapData[iy, ix];
 		mapData[iy, ix] = newInfo;

@@ -24,11 +24,11 @@ public class MatchGame : ActionItem
 	{
 		int curId = 0;
 
-		for (int iv = 0; iv < mapSize; iv++) {
+		for (int iy = 0; iy < mapSize; iy++) {
 			for (int ix = 0; ix < mapSize; ix++) {
-				// allItem must hold 16 tiles in row-major order; row iv, column ix becomes
-				// allItem[iv*4+ix].
-				allMapData[iv, ix] = allItem[curId];
+				// allItem must hold 16 tiles in row-major order; row iy, column ix becomes
+				// allItem[iy*4+ix].
+				allMapData[iy, ix] = allItem[curId];
 				allItem[curId].setBack = runOver;
 
 				curId++;

@@ -116,13 +116,13 @@ public class MoveCubeGridGame : ActionItem
             {
                 if (item.idy == emptyy || item.idx == emptyx)
                 {
-                    moveItemToEmpey(item);
+                    moveItemToEmpty(item);
                 }
             }
         }
     }
 
-    void moveItemToEmpey(CubeGridItem item)
+    void moveItemToEmpty(CubeGridItem item)
     {
         // Input is locked until the tween ends, and moveOver unlocks it only if the puzzle is
         // still unsolved.

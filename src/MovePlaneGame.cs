@@ -117,7 +117,7 @@ public class MovePlaneGame : ActionItem
                 if (item == outItem)
                 {
                     isOut = false;
-                    moveItemToEmpey(item);
+                    moveItemToEmpty(item);
                     allItem[2][2] = null;
                 }
             }else
@@ -127,7 +127,7 @@ public class MovePlaneGame : ActionItem
                 if (item == outItem && emptyx == 2 && emptyy == 2)
                 {
                     isOut = true;
-                    moveItemToEmpey(item);
+                    moveItemToEmpty(item);
                     // The outside tile is put back into cell 2,2 so the solved check sees all nine
                     // cells filled.
                     allItem[2][2] = item;
@@ -140,7 +140,7 @@ public class MovePlaneGame : ActionItem
                         if (item.idy == emptyy || item.idx == emptyx)
                         {
                             allItem[emptyy][emptyx] = item;
-                            moveItemToEmpey(item);
+                            moveItemToEmpty(item);
                         }
                     }
                 }
@@ -148,7 +148,7 @@ public class MovePlaneGame : ActionItem
         }
     }
 
-    void moveItemToEmpey(PlaneItem item)
+    void moveItemToEmpty(PlaneItem item)
     {
         playSnd();
         canDown = false;

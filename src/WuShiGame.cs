@@ -213,14 +213,14 @@ public class WuShiGame : ActionItem
         {
             int tarId = item0.Id;
             Vector3 tarPos = item0.transform.parent.position;
-            Vector3 tarRoat = item0.transform.parent.eulerAngles;
+            Vector3 tarRot = item0.transform.parent.eulerAngles;
             item0.Id = item1.Id;
             item0.transform.parent.position = item1.transform.parent.position;
             item0.transform.parent.eulerAngles = item1.transform.parent.eulerAngles;
 
             item1.Id = tarId;
             item1.transform.parent.position = tarPos;
-            item1.transform.parent.eulerAngles = tarRoat;
+            item1.transform.parent.eulerAngles = tarRot;
 
             allItem[item0.Id] = item0;
             allItem[item1.Id] = item1;
