@@ -118,12 +118,12 @@ public class GroundGame : ActionItem
                 curLine.gameObject.SetActive(true);
                 for (int i = 0; i < chongNum; i++)
                 {
-                    int tarx = allChong[i].idx;
-                    int tary = allChong[i].idy;
+                    int idx = allChong[i].idx;
+                    int idy = allChong[i].idy;
                     for (int j=0;j< curPath.path.Count; j++)
                     {
                         // Pegs not on the loop's border are not added and do not move.
-                        if (tary == curPath.path[j][0] && tarx == curPath.path[j][1])
+                        if (idy == curPath.path[j][0] && idx == curPath.path[j][1])
                         {
                             allChong[i].index = j;
                             allMoveChong.Add(allChong[i]);

@@ -20,11 +20,10 @@ public class WuShiItem : MonoBehaviour
     public float dis;
     private Vector3 passPos, passRot;
 
-    public void init(GameObject beamEndPrefab, GameObject beamLineRendererPrefab, Transform center)
+    public void init(GameObject beamStartPrefab, GameObject beamLineRendererPrefab, Transform center)
     {
         dis = Vector3.Distance(ballPos.position, center.position);
-        // The parameter named beamEndPrefab receives WuShiGame's beamStartPrefab.
-        beamStart = Instantiate(beamEndPrefab, ballPos.position, Quaternion.identity);
+        beamStart = Instantiate(beamStartPrefab, ballPos.position, Quaternion.identity);
         beamStart.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
         beam = Instantiate(beamLineRendererPrefab, ballPos.position, Quaternion.identity);
         line = beam.GetComponent<LineRenderer>();

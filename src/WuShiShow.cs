@@ -83,31 +83,31 @@ public class WuShiShow : ActionItem
         {
             // Step per frame is capped at 5 degrees each way. Rotation stops once world yaw leaves
             // about 160 to 200 while moving further out.
-            float tarIndex = MouseManager.instance.mousex * RoatedSpeed * Time.deltaTime * -1f;
-            if (tarIndex < 0)
+            float stepAngle = MouseManager.instance.mousex * RoatedSpeed * Time.deltaTime * -1f;
+            if (stepAngle < 0)
             {
                 // eulerAngles.y is in 0 to 360; the window assumes the relic rests near 180.
                 if (transform.eulerAngles.y < 160f)
                 {
                     return;
                 }
-                else if (tarIndex < -5f)
+                else if (stepAngle < -5f)
                 {
-                    tarIndex = -5f;
+                    stepAngle = -5f;
                 }
             }
-            else if (tarIndex > 0)
+            else if (stepAngle > 0)
             {
                 if (transform.eulerAngles.y > 200f)
                 {
                     return;
                 }
-                else if (tarIndex > 5f)
+                else if (stepAngle > 5f)
                 {
-                    tarIndex = 5f;
+                    stepAngle = 5f;
                 }
             }
-            transform.Rotate(new Vector3(0f, 0f, tarIndex));
+            transform.Rotate(new Vector3(0f, 0f, stepAngle));
         }
     }
 
