@@ -41,7 +41,7 @@ public class GroundGame : ActionItem
             for (int j=0;j< num; j++)
             {
                 // Cell [row i, column j] maps to x = -3j, z = 2.3i, so [2,2] is (-6, 0.007, 4.6).
-                allPos[i, j] = new Vector3(-j * disx, 0.007f, i * disy);
+                allPos[i, j] = new Vector3(-j * disx, chongUpPos, i * disy);
             }
             allBtn[i].index = i;
             allBtn[i].callBack = onColorDown;

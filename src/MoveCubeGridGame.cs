@@ -31,7 +31,7 @@ public class MoveCubeGridGame : ActionItem
         // World position that the next tile moved will travel to; after each move it becomes that
         // tile's old position.
         empty = emptyT.position;
-        allItem = new CubeGridItem[3, 3];
+        allItem = new CubeGridItem[num, num];
         CubeGridItem one;
         for (int i = 0; i < 9; i++)
         {
@@ -54,7 +54,7 @@ public class MoveCubeGridGame : ActionItem
             if (one != null)
             {
                 allItem[one.idy, one.idx] = one;
-                one.transform.position = passPos[one.idy * 3 + one.idx];
+                one.transform.position = passPos[one.idy * num + one.idx];
             }
         }
 

@@ -35,7 +35,7 @@ public class SoldierGame : ActionItem
 	public override void showTip()
 	{
 		// Skips the hint once the last door has been passed, so allDoor[curStep] stays in range.
-		if (curStep < 4)
+		if (curStep < totalStep)
 		{
 			hitBox.canCheck = false;
 			hitBox.enabled = false;
@@ -44,7 +44,7 @@ public class SoldierGame : ActionItem
 			GameManager.instance.setCanNotClick();
 			// The hint jumps from the current step straight to the end position, skipping the
 			// remaining doors.
-			mainCamera.DOMove(allCameraPos[4].position, 1.5f).OnComplete(gameWin);
+			mainCamera.DOMove(allCameraPos[totalStep].position, 1.5f).OnComplete(gameWin);
 		}
 	}
 
@@ -80,7 +80,7 @@ public class SoldierGame : ActionItem
 		hitBox.canCheck = false;
 		Destroy(hitBox.gameObject);
 
-		GameManager.instance.updateInitCameraPos(allCameraPos[4]);
+		GameManager.instance.updateInitCameraPos(allCameraPos[totalStep]);
 
 		ciSnd2.Play();
 		DelayCall.instance.Call(ciSnd1.Play, 1.5f);
