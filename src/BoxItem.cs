@@ -50,7 +50,7 @@ public class BoxItem : MonoBehaviour
         up.localEulerAngles = new Vector3(0f, 90f, 90f);
         down.localEulerAngles = new Vector3(0f, -90f, -90f);
 
-        Vector3 theTarPos = getItem.transform.localPosition;
+        Vector3 theTarPos = getItem.localPosition;
         // Must match the 0.059 target in upToGetItem so a restored box looks the same as a played
         // one.
         theTarPos.z = 0.059f;

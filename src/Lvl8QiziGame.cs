@@ -149,8 +149,7 @@ public class Lvl8QiziGame : ActionItem
 				// Recomputes the target cell only when the hit point moved; a step of more than
 				// one cell is ignored.
 				if (hitpos != hit.point) {
-					Vector3 point = hit.point;
-					Vector3 offx = point - downpos;
+					Vector3 offx = hit.point - downpos;
 					offx.z = 0;
 					Vector3 new1 = itemPos + offx;
 					int newindx = Mathf.RoundToInt(new1.x / disx);

@@ -41,7 +41,7 @@ public class QubeGame : ActionItem
 				checkWin();
 			}
 		} else {
-			allObj[input[id] - 1].gameObject.SetActive(false);
+			allObj[input[id] - 1].SetActive(false);
 			Inventory.instance.pickUpItem(allPrefabObj[input[id] - 1], allItem[id].transform.position, input[id],
 				 null, 1, 1, false);
 			input[id] = 0;
