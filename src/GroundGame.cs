@@ -41,7 +41,7 @@ public class GroundGame : ActionItem
             for (int j=0;j< num; j++)
             {
                 // Cell [row i, column j] maps to x = -3j, z = 2.3i, so [2,2] is (-6, 0.007, 4.6).
-                allPos[i, j] = new Vector3(-j * disx, 0.007f, i * disy);
+                allPos[i, j] = new Vector3(-j * disx, chongUpPos, i * disy);
             }
             allBtn[i].index = i;
             allBtn[i].callBack = onColorDown;
@@ -118,12 +118,12 @@ public class GroundGame : ActionItem
                 curLine.gameObject.SetActive(true);
                 for (int i = 0; i < chongNum; i++)
                 {
-                    int tarx = allChong[i].idx;
-                    int tary = allChong[i].idy;
+                    int idx = allChong[i].idx;
+                    int idy = allChong[i].idy;
                     for (int j=0;j< curPath.path.Count; j++)
                     {
                         // Pegs not on the loop's border are not added and do not move.
-                        if (tary == curPath.path[j][0] && tarx == curPath.path[j][1])
+                        if (idy == curPath.path[j][0] && idx == curPath.path[j][1])
                         {
                             allChong[i].index = j;
                             allMoveChong.Add(allChong[i]);

@@ -149,8 +149,7 @@ public class Lvl8QiziGame : ActionItem
 				// Recomputes the target cell only when the hit point moved; a step of more than
 				// one cell is ignored.
 				if (hitpos != hit.point) {
-					Vector3 point = hit.point;
-					Vector3 offx = point - downpos;
+					Vector3 offx = hit.point - downpos;
 					offx.z = 0;
 					Vector3 new1 = itemPos + offx;
 					int newindx = Mathf.RoundToInt(new1.x / disx);
@@ -174,7 +173,7 @@ public class Lvl8QiziGame : ActionItem
 									QiziInfo tempInfo = curInfo.inWall;
 									if (curInfo.wallArr[1] == 0) {
 										needBack = true;
-										setMapDate(curIdy, curIdx, curInfo);
+										setMapData(curIdy, curIdx, curInfo);
 										curInfo = tempInfo;
 									} else {
 										break;
@@ -189,7 +188,7 @@ public class Lvl8QiziGame : ActionItem
 									QiziInfo tempInfo = curInfo.inWall;
 									if (curInfo.wallArr[3] == 0) {
 										needBack = true;
-										setMapDate(curIdy, curIdx, curInfo);
+										setMapData(curIdy, curIdx, curInfo);
 										curInfo = tempInfo;
 									} else {
 										break;
@@ -234,7 +233,7 @@ public class Lvl8QiziGame : ActionItem
 									QiziInfo tempInfo = curInfo.inWall;
 									if (curInfo.wallArr[2] == 0) {
 										needBack = true;
-										setMapDate(curIdy, curIdx, curInfo);
+										setMapData(curIdy, curIdx, curInfo);
 										curInfo = tempInfo;
 									} else {
 										break;
@@ -249,7 +248,7 @@ public class Lvl8QiziGame : ActionItem
 									QiziInfo tempInfo = curInfo.inWall;
 									if (curInfo.wallArr[0] == 0) {
 										needBack = true;
-										setMapDate(curIdy, curIdx, curInfo);
+										setMapData(curIdy, curIdx, curInfo);
 										curInfo = tempInfo;
 									} else {
 										break;
@@ -286,7 +285,7 @@ public class Lvl8QiziGame : ActionItem
 		}
 	}
 	//将目前选中的移到目标位置
-	private void setMapDate(int iy, int ix, QiziInfo newInfo)
+	private void setMapData(int iy, int ix, QiziInfo newInfo)
 	{
 		QiziInfo old = mapData[iy, ix];
 		mapData[iy, ix] = newInfo;
