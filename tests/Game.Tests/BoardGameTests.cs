@@ -72,7 +72,7 @@ public class BoardGameTests
         return System.Array.FindAll(shows, g => !g.activeSelf).Length;
     }
 
-    // J64: the table shows the board; the player throws the sticks and moves the frontmost piece
+    // The table shows the board; the player throws the sticks and moves the frontmost piece
     // it may, the one on cell 1 only when no other may; the computer wins first while that piece
     // still stands on cell 1 (the board is laid out again), then the player wins.
     [Fact]
@@ -173,7 +173,7 @@ public class BoardGameTests
         Host.RunFor(1.2f);
     }
 
-    // J65: gears 0 and 1, then 2 and 3 change outer spots by way of the inner ring.
+    // Gears 0 and 1, then 2 and 3 change outer spots by way of the inner ring.
     [Fact]
     public void GearsDraggedRoundTheRingReachTheirSpots()
     {
@@ -221,7 +221,7 @@ public class BoardGameTests
         }
     }
 
-    // J66: box 3 (open on the left) is carried through box 5 (open left and right), which stays
+    // Box 3 (open on the left) is carried through box 5 (open left and right), which stays
     // behind, to row 1, column 5. Before that, box 5 is carried up and the Reset button puts it back.
     [Fact]
     public void MarkerCarriesTheBoxToItsCellAndResetPutsEveryBoxBack()
@@ -294,7 +294,7 @@ public class BoardGameTests
         Level.tap(door, 1.7f);
     }
 
-    // J67: doors 0 and 1 lead past a soldier; the camera passes door 1 on his strike and is sent
+    // Doors 0 and 1 lead past a soldier; the camera passes door 1 on his strike and is sent
     // back; then all four doors are passed with both soldiers' weapons up.
     [Fact]
     public void CorridorDoorsPassedUnlessASoldierHitsTheCamera()
@@ -357,7 +357,7 @@ public class BoardGameTests
         Assert.Empty(Host.errors);
     }
 
-    // J68: the stones are swapped into their order, the stone that belongs on a seat tapped first
+    // The stones are swapped into their order, the stone that belongs on a seat tapped first
     // (the last swap, seats 5 and 6, lights the ring on a recheck of a lit stone); every beam
     // lights, the light rises once, the step is saved. A tap during a swap is ignored.
     [Fact]
@@ -427,7 +427,7 @@ public class BoardGameTests
         Assert.Empty(Host.errors);
     }
 
-    // J69: the relic (tool 4) is picked up and opened from its slot; a tap draws it near and adds
+    // The relic (tool 4) is picked up and opened from its slot; a tap draws it near and adds
     // the clue; a drag then turns it, but no further than its window.
     [Fact]
     public void RelicInspectedAddsItsClueAndTurnsWithinItsWindow()

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Dial and rotation puzzles (jobs J36-J49), solved as a player does: the pointer grabs a dial and
+// Dial and rotation puzzles, solved as a player does: the pointer grabs a dial and
 // turns it around its centre, or slides across a tile, wheel or eye, and lets go.
 public class DialPuzzleTests
 {

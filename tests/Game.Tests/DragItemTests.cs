@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs J29-J35: items the player drags, turns, cranks, dials, reads or double-clicks.
+// Items the player drags, turns, cranks, dials, reads or double-clicks.
 public class DragItemTests
 {
     public DragItemTests()

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Grid, order and toggle puzzles (J50-J63), each solved from its start by a player's taps and drags.
+// Grid, order and toggle puzzles, each solved from its start by a player's taps and drags.
 public class GridPuzzleTests
 {
     Level level;
